@@ -14,7 +14,7 @@ using System.Linq;
 /// </summary>
 public class savePHP : MonoBehaviour
 {
-    private string url = "https://planner.example/";
+    public string url = "https://planner.example/";
     private string url2025 = "https://planner.example/toto/";
 
     /// <summary>

@@ -15,7 +15,7 @@ public class takeScreenshot : MonoBehaviour
     private bool takeHiResShot;
     public int resWidth = 1920;
     public int resHeight = 1200;
-    private string screenShotURL = "http://screenshots.example/upload_file.php";
+    public string screenShotURL = "http://screenshots.example/upload_file.php";
     public screenshot scriptScreenshot;
     public CanvasGroup conteneurAlerte;
     public GameObject panneauWait;

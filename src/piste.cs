@@ -1,18 +1,26 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class pisteokentreeA : MonoBehaviour
+public class piste : MonoBehaviour
 {
     public int longueurPF = 5000;
     public int largeurPF = 2500;
     public int longueurPFMax = 5000;
     public int largeurPFMax = 2500;
-    public int longueurTerrain = 2400;
-    public int largeurTerrain = 1500;
+    public static int longueurTerrain = 2400;
+    public static int largeurTerrain = 1500;
     public int nbCouloirs = 2;
     public int largeurCouloirs = 70;
     public int securiteAutourPiste = 100;
     public int securiteInterieurPiste = 100;
+    public int nbCouloirsPrec = 2;
+    public int largeurTerrainVraie = 1500;
+    //true : plateforme calculee d'apres le terrain, false : plateforme saisie
+    public bool PFLibre = true;
+    //true : quarts de cercle aux angles, false : demi-cercles aux bouts
+    public bool QuartOuDemi = true;
+    //rayon en cm d'un demi-cercle au-dela du bout du terrain
+    public static int RayonPisteInfo = 1500 / 2 + 100 + 2 * 70;
     public GameObject PisteNO;
     public GameObject PisteHAUT;
     public GameObject PisteNE;
@@ -70,6 +78,55 @@ public class pisteokentreeA : MonoBehaviour
         {
             Debug.Log("Largeur trop grande !!!");
         }
+        RayonPisteInfo = largeurTerrain / 2 + securiteInterieurPiste + nbCouloirs * largeurCouloirs;
+    }
+
+    /*fin de l'ouverture du configurateur : construit la piste puis charge couleurs, grilles, poteaux et accessoires*/
+    public void InitPiste(bool bConstruire)
+    {
+        RayonPisteInfo = largeurTerrain / 2 + securiteInterieurPiste + nbCouloirs * largeurCouloirs;
+        nbCouloirsPrec = nbCouloirs;
+        if (bConstruire)
+        {
+            construirePiste();
+        }
+        (FindObjectOfType(typeof(accueil)) as accueil).lanceSuiteOpenAccessories();
+    }
+
+    /*largeur de la plateforme calculee par les frontons (cm)*/
+    public void changerLargeurTerrain(int largeurPFcm, int largeurVraiecm)
+    {
+        largeurPF = largeurPFcm;
+        largeurTerrainVraie = largeurVraiecm;
+    }
+
+    /*longueur minimale du terrain (m) pour ce type d'angle : les deux angles et les buts bresiliens doivent tenir sur la palissade*/
+    public int checkLongueurMinButBr(int typeAngle)
+    {
+        int longueurcm = 0;
+        if (typeAngle == 1)
+        {
+            longueurcm += 2 * (int)Global.tailleObjets["grilleAngleRond"];
+        }
+        else if (typeAngle == 2)
+        {
+            longueurcm += 2 * (int)Global.tailleObjets["grilleAngleDroit"];
+        }
+        if (Global.bButBresilienGauche)
+        {
+            longueurcm += Global.largeurButBresilienGauche >= 200 ? 200 : 100;
+        }
+        if (Global.bButBresilienDroite)
+        {
+            longueurcm += Global.largeurButBresilienDroite >= 200 ? 200 : 100;
+        }
+        return Mathf.FloorToInt((longueurcm + 99) / 100f);
+    }
+
+    /*longueur de la plateforme calculee par les palissades (cm)*/
+    public void changerLongueurTerrain(int longueurPFcm)
+    {
+        longueurPF = longueurPFcm;
     }
 
     /* construire la piste en fonction du nombre de couloirs, des largeurs et des longueurs*/

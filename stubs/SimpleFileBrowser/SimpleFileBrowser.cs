@@ -1,0 +1,2 @@
+// Replacement of the third-party file-browser asset: the scripts import its namespace and use nothing from it.
+namespace SimpleFileBrowser { }

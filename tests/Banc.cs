@@ -1,0 +1,46 @@
+// Test helpers: a fresh scene built by the host for each test, the scripts' statics back to their initial values,
+// the console captured, and the server replacement on a free loopback port when a test needs it.
+using System;
+using System.IO;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Banc : IDisposable
+{
+    protected readonly StringWriter sortie = new StringWriter();
+    readonly TextWriter console = Console.Out;
+    protected ServeurProjet serveur;
+    protected readonly StringWriter sortieServeur = new StringWriter();
+
+    protected Banc(bool bServeur = false)
+    {
+        Moteur.Reinitialiser();
+        foreach (Type t in typeof(Global).Assembly.GetTypes())
+            if (!t.IsGenericTypeDefinition) t.TypeInitializer?.Invoke(null, null);
+        Console.SetOut(sortie);
+        if (bServeur)
+        {
+            serveur = ServeurProjet.Demarrer(0, "1.0", Directory.CreateTempSubdirectory("images-").FullName, TextWriter.Synchronized(sortieServeur));
+            Scene.adresseServeur = serveur.adresse;
+        }
+        Hote.Demarrer();
+    }
+
+    /// <summary>Runs a line as the user types it into the host, and returns what it printed.</summary>
+    protected string Action(string ligne)
+    {
+        int debut = sortie.GetStringBuilder().Length;
+        Hote.Executer(ligne);
+        return sortie.ToString().Substring(debut);
+    }
+
+    protected static T Composant<T>(string chemin) => Hote.Trouver(chemin).GetComponent<T>();
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        serveur?.Arreter();
+        Moteur.Reinitialiser();
+    }
+}
