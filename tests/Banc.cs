@@ -35,6 +35,15 @@ public abstract class Banc : IDisposable
         return sortie.ToString().Substring(debut);
     }
 
+    /// <summary>A new project as a user opens it: the client details, then validerInfos(false) opens the designer.</summary>
+    protected void NouveauProjet()
+    {
+        foreach (string ligne in new[] { "Accueil nouveauProjet", "InputNom text Dupont", "Accueil entrerNom Dupont",
+            "InputTelephone text 612345678", "Accueil testerPhone 612345678", "InputCP text 75001", "Accueil testerCP 75001",
+            "InputVille text Paris", "Accueil entrerVille Paris", "Accueil validerInfos false" })
+            Action(ligne);
+    }
+
     protected static T Composant<T>(string chemin) => Hote.Trouver(chemin).GetComponent<T>();
 
     public void Dispose()
