@@ -92,23 +92,26 @@ public static class Hote
             if (m != null)
             {
                 object r = m.Invoke(c, valeur == null ? null : new[] { Convertir(valeur, m.GetParameters()[0].ParameterType) });
-                if (r != null) Console.WriteLine(r);
+                if (r != null) Console.WriteLine(Texte(r));
                 return;
             }
             Type t = c.GetType();
             if (t.GetField(membre) is FieldInfo f)
             {
-                if (valeur == null) Console.WriteLine(f.GetValue(c)); else f.SetValue(c, Convertir(valeur, f.FieldType));
+                if (valeur == null) Console.WriteLine(Texte(f.GetValue(c))); else f.SetValue(c, Convertir(valeur, f.FieldType));
                 return;
             }
             if (t.GetProperty(membre) is PropertyInfo p && p.CanWrite)
             {
-                if (valeur == null) Console.WriteLine(p.GetValue(c)); else p.SetValue(c, Convertir(valeur, p.PropertyType));
+                if (valeur == null) Console.WriteLine(Texte(p.GetValue(c))); else p.SetValue(c, Convertir(valeur, p.PropertyType));
                 return;
             }
         }
         throw new ArgumentException("no member " + membre + " on " + g.name);
     }
+
+    static string Texte(object v) =>
+        v is System.Collections.IEnumerable e && !(v is string) ? string.Join(" ", e.Cast<object>().Select(x => x ?? "-")) : v?.ToString();
 
     static object Convertir(string valeur, Type t)
     {

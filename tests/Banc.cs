@@ -1,7 +1,11 @@
 // Test helpers: a fresh scene built by the host for each test, the scripts' statics back to their initial values,
 // the console captured, and the server replacement on a free loopback port when a test needs it.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -13,11 +17,19 @@ public abstract class Banc : IDisposable
     protected ServeurProjet serveur;
     protected readonly StringWriter sortieServeur = new StringWriter();
 
+    // The scripts' statics as the program starts, put back before each test.
+    static readonly List<(FieldInfo, object)> statiques = typeof(Global).Assembly.GetTypes()
+        .Where(t => !t.IsGenericTypeDefinition)
+        .SelectMany(t => { RuntimeHelpers.RunClassConstructor(t.TypeHandle); return t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic); })
+        .Where(f => !f.IsLiteral && !f.IsInitOnly)
+        .Select(f => (f, Copie(f.GetValue(null)))).ToList();
+
+    static object Copie(object v) => v is ICloneable c && !(v is string) ? c.Clone() : v;
+
     protected Banc(bool bServeur = false)
     {
         Moteur.Reinitialiser();
-        foreach (Type t in typeof(Global).Assembly.GetTypes())
-            if (!t.IsGenericTypeDefinition) t.TypeInitializer?.Invoke(null, null);
+        foreach (var (champ, valeur) in statiques) champ.SetValue(null, Copie(valeur));
         Console.SetOut(sortie);
         if (bServeur)
         {
