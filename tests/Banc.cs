@@ -2,6 +2,8 @@
 // the console captured, and the server replacement on a free loopback port when a test needs it.
 using System;
 using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -17,7 +19,7 @@ public abstract class Banc : IDisposable
     {
         Moteur.Reinitialiser();
         foreach (Type t in typeof(Global).Assembly.GetTypes())
-            if (!t.IsGenericTypeDefinition) t.TypeInitializer?.Invoke(null, null);
+            if (!t.IsGenericTypeDefinition && t.TypeInitializer != null) Relancer(t.TypeInitializer);
         Console.SetOut(sortie);
         if (bServeur)
         {
@@ -25,6 +27,16 @@ public abstract class Banc : IDisposable
             Scene.adresseServeur = serveur.adresse;
         }
         Hote.Demarrer();
+    }
+
+    // TypeInitializer.Invoke runs a type's initializer once only on this runtime: call it again through IL
+    static void Relancer(ConstructorInfo initialiseur)
+    {
+        var m = new DynamicMethod("relancer", null, Type.EmptyTypes, initialiseur.DeclaringType.Module, true);
+        ILGenerator il = m.GetILGenerator();
+        il.Emit(OpCodes.Call, initialiseur);
+        il.Emit(OpCodes.Ret);
+        ((Action)m.CreateDelegate(typeof(Action)))();
     }
 
     /// <summary>Runs a line as the user types it into the host, and returns what it printed.</summary>
