@@ -31,6 +31,8 @@ public class supprimeAccessoire : MonoBehaviour
             {
                 palissadeParent.GetComponent<fronton>().suppressionAccessoire(nomAccessoire, indicePos);
             }
+            // le fronton libere sa case sans detruire l'objet ; la palissade l'a deja detruit en se reconstruisant
+            Destroy(accessoireASupprimer);
         }
         fermerAlerte();
     }
