@@ -55,11 +55,32 @@ namespace UnityEngine.UI
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
         bool bOn;
+        public ToggleGroup group { get; set; }
         public bool isOn
         {
             get => bOn;
-            set { if (bOn == value) return; bOn = value; onValueChanged.Invoke(value); }
+            set
+            {
+                if (bOn == value) return;
+                bOn = value;
+                // In an active group: switched on, it switches the others off first; without allowSwitchOff the last one stays on.
+                if (group != null && group.isActiveAndEnabled && isActiveAndEnabled && (bOn || !group.AnyTogglesOn() && !group.allowSwitchOff))
+                {
+                    bOn = true;
+                    group.NotifyToggleOn(this);
+                }
+                onValueChanged.Invoke(bOn);
+            }
         }
+    }
+
+    // A group's toggles are the active ones whose group it is (as the engine registers them while enabled).
+    public class ToggleGroup : UIBehaviour
+    {
+        public bool allowSwitchOff;
+        IEnumerable<Toggle> membres => Object.FindObjectsOfType(typeof(Toggle)).Cast<Toggle>().Where(t => t.group == this && t.isActiveAndEnabled);
+        public bool AnyTogglesOn() => membres.Any(t => t.isOn);
+        public void NotifyToggleOn(Toggle toggle) { foreach (var t in membres.ToList()) if (t != toggle) t.isOn = false; }
     }
 
     public class InputField : Selectable
