@@ -190,6 +190,7 @@ public static class Scene
             menu.gameObject.AddComponent<OpenCloseMenus>();
         }
         var toggleDimensions = toggle("ToggleDimensions", canvaHeader, false, false, false);
+        toggleDimensions.onValueChanged.AddListener(scriptGlobal.afficheDimensionsInfo);
         var toggleMasquages = toggle("ToggleMasquages", canvaHeader, false, false, false);
         var afficherDim = groupe("AfficherDimensions", canvaHeader, 0);
         texte("ValueLongueur", afficherDim.gameObject, "24 m");
@@ -264,8 +265,8 @@ public static class Scene
             toggle("ToggleRemplissageDefaut" + t, p21, t == "Acier");
         for (int s = 0; s < 4; s++)
             foreach (string h in new[] { "0", "0B", "1", "2", "3", "4" }) toggle("ToggleHauteurPB" + s + h, p21, h == "0", h == "0B");
-        toggle("TogglePoteauxGalva", p21);
-        toggle("ToggleEntretoises", p21);
+        toggle("TogglePoteauxGalva", p21).onValueChanged.AddListener(scriptGlobal.switchBPoteauxGalva);
+        toggle("ToggleEntretoises", p21).onValueChanged.AddListener(scriptGlobal.switchEntretoises);
         toggle("ToggleScellement", p21);
 
         var p31 = panneau("PanelE31", panneaux, "MotionP3-1");
@@ -301,9 +302,15 @@ public static class Scene
         // couleurs : les 12 toggles (CanvasGroup, pastille Image en enfant 1), le rappel (Image en enfant 2)
         var p61 = panneau("PanelE61", panneaux, "MotionP6-1");
         var panneauToggleCouleurs = creer("PanneauToggleCouleurs", p61);
+        // un groupe dont on peut tout éteindre ; chaque toggle appelle changeCouleur(son indice), allumé ou éteint
+        var groupeCouleurs = panneauToggleCouleurs.AddComponent<ToggleGroup>();
+        groupeCouleurs.allowSwitchOff = true;
         for (int i = 0; i < 12; i++)
         {
+            int indice = i;
             var t = toggle("ToggleCouleur" + i, panneauToggleCouleurs).gameObject;
+            t.GetComponent<Toggle>().group = groupeCouleurs;
+            t.GetComponent<Toggle>().onValueChanged.AddListener(b => scriptCouleurs.changeCouleur(indice));
             t.AddComponent<CanvasGroup>();
             creer("Fond", t);
             ajouter<Image>("Couleur", t);
@@ -315,6 +322,17 @@ public static class Scene
         var texteCouleurChoisie = texte("TextCouleurChoisie", p61);
         var toggleCouleurTerrain = toggle("ToggleCouleurTerrain", p61, true);
         var toggleCouleurPoteaux = toggle("ToggleCouleurPoteaux", p61);
+        // la partie à colorer, un groupe dans l'ordre de selectionnerObjet : 1 terrain, 2 raquette, 3 poteaux, 4 grilles,
+        // 5 plastique, 6 bois, 7 piste
+        var groupeParties = p61.AddComponent<ToggleGroup>();
+        var toggleParties = new[] { toggleCouleurTerrain, toggle("ToggleCouleurRaquette", p61), toggleCouleurPoteaux,
+            toggle("ToggleCouleurGrilles", p61), toggle("ToggleCouleurPlastique", p61), toggle("ToggleCouleurBois", p61), toggle("ToggleCouleurPiste", p61) };
+        for (int k = 0; k < toggleParties.Length; k++)
+        {
+            int partie = k + 1;
+            toggleParties[k].group = groupeParties;
+            toggleParties[k].onValueChanged.AddListener(b => scriptCouleurs.selectionnerObjet(partie));
+        }
         panneau("PanelE71", panneaux, "MotionP7-1");
 
         // ---- cartouche des captures d'écran (montré seulement pendant la capture)
@@ -337,6 +355,7 @@ public static class Scene
         var panneauWait = creer("PanneauWait", alertes, false);
         var scrollWait = ajouter<Scrollbar>("ScrollWait", panneauWait);
         var inputEmail = champ("InputEmail", alerteScreenWebPlayer);
+        inputEmail.onValueChanged.AddListener(scriptPHP.majEmail);
         var paneauMercidePatienter = creer("PaneauMercidePatienter", alerteScreenWebPlayer, false);
         var panelMailOK = creer("PanelMailOK", alerteScreenWebPlayer, false);
         var panelMailERROR = creer("PanelMailERROR", alerteScreenWebPlayer, false);
