@@ -1,7 +1,9 @@
 // Test helpers: a fresh scene built by the host for each test, the scripts' statics back to their initial values,
 // the console captured, and the server replacement on a free loopback port when a test needs it.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -16,8 +18,7 @@ public abstract class Banc : IDisposable
     protected Banc(bool bServeur = false)
     {
         Moteur.Reinitialiser();
-        foreach (Type t in typeof(Global).Assembly.GetTypes())
-            if (!t.IsGenericTypeDefinition) t.TypeInitializer?.Invoke(null, null);
+        RemettreStatiques();
         Console.SetOut(sortie);
         if (bServeur)
         {
@@ -43,6 +44,25 @@ public abstract class Banc : IDisposable
             "InputVille text Paris", "Accueil entrerVille Paris", "Accueil validerInfos false" })
             Action(ligne);
     }
+
+    // A type initializer runs once per process (invoking it again does nothing on this runtime): the scripts'
+    // statics are read once, before any test changes them, and put back before each test (arrays and tables copied).
+    static List<(FieldInfo champ, object valeur)> statiques;
+
+    static void RemettreStatiques()
+    {
+        if (statiques == null)
+        {
+            statiques = new List<(FieldInfo, object)>();
+            foreach (Type t in typeof(Global).Assembly.GetTypes())
+                if (!t.IsGenericTypeDefinition)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!f.IsLiteral && !f.IsInitOnly) statiques.Add((f, Copie(f.GetValue(null))));
+        }
+        foreach (var (champ, valeur) in statiques) champ.SetValue(null, Copie(valeur));
+    }
+
+    static object Copie(object valeur) => valeur is ICloneable c && !(valeur is string) ? c.Clone() : valeur;
 
     protected static T Composant<T>(string chemin) => Hote.Trouver(chemin).GetComponent<T>();
 
