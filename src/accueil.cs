@@ -105,7 +105,7 @@ public class accueil : MonoBehaviour
 
     public void toggleSociete(bool bSociete)
     {
-        bSociete = bSociete;
+        accueil.bSociete = bSociete ? 1 : 0;
     }
 
     public void nouveauProjet()
