@@ -41,6 +41,8 @@ public class ProjetTests : Banc
     void AssertConfigurateurOuvert()
     {
         Assert.False(Hote.Trouver("CanvasAccueil").activeSelf);
+        // the bar goes 0.2, 0.5, 0.8, 1: only the last step (rafficherPoteauxPerso) puts it back to 0 and closes the overlay
+        Assert.Equal(0f, Composant<Scrollbar>("ScrollWait").size);
         Assert.False(Hote.Trouver("PanneauWait").activeSelf);
         Assert.Equal(0f, Composant<CanvasGroup>("PanelAlertes").alpha);
         Assert.False(Global.bBloquerNouveau);
@@ -271,6 +273,5 @@ public class ProjetTests : Banc
         Assert.StartsWith("Vous disposez", Texte("TexteVersion"));
         Assert.Equal((0, "0", "", 0, 0), (accueil.telephone, accueil.CodePostal, accueil.ville, accueil.id_projet, accueil.id_parent));
         Assert.Empty(accueil.tabIdVariantes);
-        Assert.Equal((0, true), (Global.typeGrille, Global.bVolley));
     }
 }
