@@ -270,12 +270,15 @@ public static class Scene
 
         var p31 = panneau("PanelE31", panneaux, "MotionP3-1");
         var p311 = groupe("PanelE31-1", p31).gameObject;
-        toggle("ToggleGrillePerso1m", p311, true);
-        toggle("ToggleGrillePerso2m", p311);
-        toggle("ToggleGrillePerso3m", p311, false, true);
+        // hauteurs et matières de la grille choisie : un groupe chacune (un seul toggle allumé)
+        var groupeHauteurs = p311.AddComponent<ToggleGroup>();
+        toggle("ToggleGrillePerso1m", p311, true).group = groupeHauteurs;
+        toggle("ToggleGrillePerso2m", p311).group = groupeHauteurs;
+        toggle("ToggleGrillePerso3m", p311, false, true).group = groupeHauteurs;
         var p312 = groupe("PanelE31-2", p31).gameObject;
+        var groupeMatieres = p312.AddComponent<ToggleGroup>();
         foreach (string t in new[] { "Acier", "Bois", "Plastique", "Inox", "BoisGalva", "PlastiqueGalva" })
-            toggle("ToggleGrillePerso" + t, p312, t == "Acier");
+            toggle("ToggleGrillePerso" + t, p312, t == "Acier").group = groupeMatieres;
         panneau("PanelE33", panneaux, "MotionP3-3");
 
         var p41 = panneau("PanelE41", panneaux, "MotionP4-1");

@@ -54,13 +54,25 @@ namespace UnityEngine.UI
     {
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        ToggleGroup groupe;
+        public ToggleGroup group { get => groupe; set { groupe?.toggles.Remove(this); groupe = value; groupe?.toggles.Add(this); } }
         bool bOn;
+        // In a group, turning one on turns the others off first (their events fire before its own).
         public bool isOn
         {
             get => bOn;
-            set { if (bOn == value) return; bOn = value; onValueChanged.Invoke(value); }
+            set
+            {
+                if (bOn == value) return;
+                bOn = value;
+                if (bOn && groupe != null)
+                    foreach (var t in groupe.toggles.ToList()) if (t != this) t.isOn = false;
+                onValueChanged.Invoke(value);
+            }
         }
     }
+
+    public class ToggleGroup : UIBehaviour { internal readonly List<Toggle> toggles = new List<Toggle>(); }
 
     public class InputField : Selectable
     {
