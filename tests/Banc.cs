@@ -2,6 +2,8 @@
 // the console captured, and the server replacement on a free loopback port when a test needs it.
 using System;
 using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -17,7 +19,19 @@ public abstract class Banc : IDisposable
     {
         Moteur.Reinitialiser();
         foreach (Type t in typeof(Global).Assembly.GetTypes())
-            if (!t.IsGenericTypeDefinition) t.TypeInitializer?.Invoke(null, null);
+            if (!t.IsGenericTypeDefinition)
+            {
+                // fields without an initializer back to their default, then the static constructor runs again
+                // (ConstructorInfo.Invoke leaves an already initialized type as it is; a call from IL runs it)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                if (t.TypeInitializer == null) continue;
+                var cctor = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+                ILGenerator il = cctor.GetILGenerator();
+                il.Emit(OpCodes.Call, t.TypeInitializer);
+                il.Emit(OpCodes.Ret);
+                cctor.Invoke(null, null);
+            }
         Console.SetOut(sortie);
         if (bServeur)
         {
