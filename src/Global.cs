@@ -481,9 +481,9 @@ public class Global : MonoBehaviour
     {
         if (grilleSelec != null)
         {
-            // Child index 1 of the grille's parent is the object being shown or hidden. This
-            // depends on the order of the prefab hierarchy.
-            grilleSelec.transform.parent.GetChild(1).gameObject.SetActive(bEtat);
+            // The selection highlight is shown or hidden where activerGrille finds it: child 1 of
+            // a base panel's parent, an overlay's own child 0, or the Brazilian goal's.
+            grilleSelec.activerGrille(bEtat);
         }
     }
 

@@ -298,7 +298,7 @@ public class poteau : MonoBehaviour
         poteaux5_Double.SetActive(this.bDouble);
         poteaux6_Double.SetActive(this.bDouble);
 
-        bPersonnalise = bPoteauDouble;
+        bPersonnalise = bPoteauDouble || bPareBallon;
 
     }
 

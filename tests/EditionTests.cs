@@ -166,6 +166,13 @@ public class EditionTests : Banc
         Action("Global changePoteauEditable true");
         Action("click PalissadeHaut/#5");
         Action("Global doublerPoteau true");
+        // un poteau avec son pare-ballon, doublé puis dédoublé, reste personnalisé
+        Action("Global switchModePareBallon true");
+        Action("click FrontonGauche/#2");
+        Action("Global switchModePareBallon false");
+        Action("click FrontonGauche/#2");
+        Action("Global doublerPoteau true");
+        Action("Global doublerPoteau false");
         Action("ScriptPHP sauvegardeProjet");
 
         Action("Global restartGame");
@@ -178,6 +185,8 @@ public class EditionTests : Banc
         Assert.Equal(2, Hauteur("PalissadeHaut/#4"));
         Assert.Equal("modele2m", Modele("PalissadeHaut/#5"));
         Assert.True(Allume("PalissadeHaut/#5/#1/#0"));
+        Assert.True(Allume("FrontonGauche/#2/#1/#2"));
+        Assert.False(Allume("FrontonGauche/#2/#1/#0"));
         Assert.False(Allume("PanneauWait"));
     }
 
@@ -234,6 +243,19 @@ public class EditionTests : Banc
         Assert.True(Allume("FrontonGauche/#1/#1"));
         Assert.Same(Composant<grille>("FrontonGauche/#1/#0"), Global.grilleSelec);
         Assert.Equal(new[] { "ToggleGrillePerso1m" }, TogglesAllumes("PanelE31-1"));
+    }
+
+    [Fact]
+    public void AfficherMasquerUneGrilleSuperposeeAgitSurSaSurbrillance()
+    {
+        NouveauProjet();
+        Action("Global changeGrilleEditable true");
+        Action("click FrontonGauche/#1/#0/#0");
+        Action("Global changeAffichageGrille false");
+        Assert.False(Allume("FrontonGauche/#1/#0/#0/#0"));
+        Action("Global changeAffichageGrille true");
+        Assert.True(Allume("FrontonGauche/#1/#0/#0/#0"));
+        Assert.Equal(2, Hauteur("FrontonGauche/#1"));
     }
 
     [Fact]
