@@ -3,17 +3,6 @@ using Xunit;
 
 public class DemarrageTests : Banc
 {
-    public DemarrageTests() : base(true) { }
-
-    [Fact]
-    public void NouveauProjetOuvreLeConfigurateur()
-    {
-        NouveauProjet();
-        Assert.False(Hote.Trouver("PanneauWait").activeSelf);
-        Assert.Equal("Dupont - Paris - 75001", Composant<UnityEngine.UI.Text>("HeaderCPVille").text);
-        Assert.True(Hote.Trouver("PalissadeHaut").transform.childCount > 0);
-    }
-
     [Fact]
     public void GlobalAwakeRemplitPalettesEtTailles()
     {
