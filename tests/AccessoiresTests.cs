@@ -184,14 +184,7 @@ public class AccessoiresTests : Banc
     [Fact]
     public void AccessoiresEnregistresEtRouverts()
     {
-        // un projet créé sur le serveur, ouvert avec le code reçu par SMS
-        foreach (string ligne in new[] { "Accueil nouveauProjet", "InputNom text Dupont", "Accueil entrerNom Dupont",
-            "InputTelephone text 612345678", "Accueil testerPhone 612345678", "InputCP text 75001", "Accueil testerCP 75001",
-            "InputVille text Paris", "Accueil entrerVille Paris", "ScriptPHP saveProject" })
-            Action(ligne);
-        string code = Regex.Match(sortieServeur.ToString(), @"code projet est (\d+)").Groups[1].Value;
-        Action("TextCode text " + code);
-        Action("ScriptPHP testCode true");
+        string code = ProjetEnregistre();
 
         Action("Global changeTailleAccessoireInter 3");
         Action("drag DragInsertAccessoirePortail ConteneurCapteurs3m/ConteneurCapteurs3mHaut/#2/capteur");
@@ -205,9 +198,7 @@ public class AccessoiresTests : Banc
         Assert.Equal(5, Regex.Matches(enregistres, "\"nom\"").Count);
         Action("Global restartGame");
         Assert.Empty(Accessoires("PalissadeHaut"));
-        Action("Accueil ouvrirProjet");
-        Action("TextCode text " + code);
-        Action("ScriptPHP testCode false");
+        OuvrirParCode(code);
 
         Assert.Equal(enregistres, Enregistrements());
         Assert.Equal(new[] { "accessoireBanc", "accessoirePortail3m" }, Accessoires("PalissadeHaut").Select(a => a.nomAccessoire).OrderBy(n => n));

@@ -47,13 +47,34 @@ public abstract class Banc : IDisposable
         return sortie.ToString().Substring(debut);
     }
 
+    static readonly string[] client = { "Accueil nouveauProjet", "InputNom text Dupont", "Accueil entrerNom Dupont",
+        "InputTelephone text 612345678", "Accueil testerPhone 612345678", "InputCP text 75001", "Accueil testerCP 75001",
+        "InputVille text Paris", "Accueil entrerVille Paris" };
+
     /// <summary>A new project as a user opens it: the client details, then validerInfos(false) opens the designer.</summary>
     protected void NouveauProjet()
     {
-        foreach (string ligne in new[] { "Accueil nouveauProjet", "InputNom text Dupont", "Accueil entrerNom Dupont",
-            "InputTelephone text 612345678", "Accueil testerPhone 612345678", "InputCP text 75001", "Accueil testerCP 75001",
-            "InputVille text Paris", "Accueil entrerVille Paris", "Accueil validerInfos false" })
-            Action(ligne);
+        foreach (string ligne in client) Action(ligne);
+        Action("Accueil validerInfos false");
+    }
+
+    /// <summary>A new project created on the server and opened with the code its SMS gives; returns the code.</summary>
+    protected string ProjetEnregistre()
+    {
+        foreach (string ligne in client) Action(ligne);
+        Action("ScriptPHP saveProject");
+        string code = System.Text.RegularExpressions.Regex.Match(sortieServeur.ToString(), @"code projet est (\d+)").Groups[1].Value;
+        Action("TextCode text " + code);
+        Action("ScriptPHP testCode true");
+        return code;
+    }
+
+    /// <summary>Opens a saved project from the welcome screen by its code.</summary>
+    protected void OuvrirParCode(string code)
+    {
+        Action("Accueil ouvrirProjet");
+        Action("TextCode text " + code);
+        Action("ScriptPHP testCode false");
     }
 
     protected static T Composant<T>(string chemin) => Hote.Trouver(chemin).GetComponent<T>();

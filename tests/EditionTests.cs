@@ -151,13 +151,7 @@ public class EditionTests : Banc
     [Fact]
     public void GrilleEtPoteauPersonnalisesRevenusApresEnregistrementEtReouverture()
     {
-        foreach (string ligne in new[] { "Accueil nouveauProjet", "InputNom text Dupont", "Accueil entrerNom Dupont",
-            "InputTelephone text 612345678", "Accueil testerPhone 612345678", "InputCP text 75001", "Accueil testerCP 75001",
-            "InputVille text Paris", "Accueil entrerVille Paris", "ScriptPHP saveProject" })
-            Action(ligne);
-        string code = Regex.Match(sortieServeur.ToString(), @"code projet est (\d+)").Groups[1].Value;
-        Action("TextCode text " + code);
-        Action("ScriptPHP testCode true");
+        string code = ProjetEnregistre();
 
         Action("Global changeGrilleEditable true");
         Action("click PalissadeHaut/#4/#0");
@@ -177,9 +171,7 @@ public class EditionTests : Banc
 
         Action("Global restartGame");
         Assert.Equal(0, Hote.Trouver("PalissadeHaut").transform.childCount);
-        Action("Accueil ouvrirProjet");
-        Action("TextCode text " + code);
-        Action("ScriptPHP testCode false");
+        OuvrirParCode(code);
 
         Assert.Contains("mesh=grillePlastique2m", Action("dump PalissadeHaut/#4/#0 0"));
         Assert.Equal(2, Hauteur("PalissadeHaut/#4"));

@@ -36,8 +36,6 @@ public class ProjetTests : Banc
         return code;
     }
 
-    void OuvrirParCode(string code) => Actions("Accueil ouvrirProjet", "TextCode text " + code, "ScriptPHP testCode false");
-
     void AssertConfigurateurOuvert()
     {
         Assert.False(Hote.Trouver("CanvasAccueil").activeSelf);
