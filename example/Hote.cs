@@ -63,7 +63,10 @@ public static class Hote
                 default: Appeler(Trouver(mots[0]), mots[1], mots.Length > 2 ? mots[2] : null); break;
             }
         }
-        catch (ArgumentException e) { Console.WriteLine(e.Message); }
+        catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException || e is OverflowException)
+        {
+            Console.WriteLine(e.Message);
+        }
         catch (IndexOutOfRangeException) { Console.WriteLine("incomplete action: " + ligne); }
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         Moteur.Executer();
