@@ -85,7 +85,6 @@ public class piste : MonoBehaviour
     public void InitPiste(bool bConstruire)
     {
         RayonPisteInfo = largeurTerrain / 2 + securiteInterieurPiste + nbCouloirs * largeurCouloirs;
-        nbCouloirsPrec = nbCouloirs;
         if (bConstruire)
         {
             construirePiste();
