@@ -23,8 +23,10 @@ namespace UnityEngine
         {
             string cle = typeof(T).Name + "/" + nom;
             if (!art.TryGetValue(cle, out var o))
+            {
                 art[cle] = o = typeof(T) == typeof(Material) ? new Material(nom) : (Object)Activator.CreateInstance(typeof(T));
-            o.name = nom;
+                o.name = nom;
+            }
             return (T)o;
         }
 
