@@ -43,6 +43,13 @@ public static class Scene
         return x;
     }
 
+    // une option : un seul toggle allumé du groupe ; allumé, le toggle passe sa valeur (ses autres appels suivent isOn)
+    static void choix(Toggle t, ToggleGroup g, System.Action valeur = null)
+    {
+        t.group = g;
+        if (valeur != null) t.onValueChanged.AddListener(b => { if (b) valeur(); });
+    }
+
     static CanvasGroup groupe(string nom, GameObject parent, float alpha = 1)
     {
         var x = ajouter<CanvasGroup>(nom, parent);
@@ -199,7 +206,9 @@ public static class Scene
         texte("ValueLargeurPF", afficherDim.gameObject);
         var afficherMasquage = groupe("AfficherMasquages", canvaHeader);
         var togglePalissadesSeules = toggle("ToggleAfficherPalissadesSeules", afficherMasquage.gameObject);
+        togglePalissadesSeules.onValueChanged.AddListener(scriptGlobal.afficherButsSeuls);
         var toggleFrontonsSeuls = toggle("ToggleAfficherFrontonsSeuls", afficherMasquage.gameObject);
+        toggleFrontonsSeuls.onValueChanged.AddListener(scriptGlobal.afficherFrontonsSeuls);
 
         // ---- pied de page : menus des étapes
         var canvaFooter = groupe("CanvaFooter", null);
@@ -227,7 +236,8 @@ public static class Scene
         var p12 = panneau("PanelE12", panneaux, "MotionP1-2");
         toggle("TogglePisteAthlé", p12, true);
         champ("inputNbCouloirs", p12, "2");
-        foreach (int l in new[] { 70, 80, 90, 100 }) toggle("Toggle" + l + "cm", p12, l == 70);
+        var groupeCouloirs = ajouter<ToggleGroup>("LargeurCouloirs", p12);
+        foreach (int l in new[] { 70, 80, 90, 100 }) choix(toggle("Toggle" + l + "cm", groupeCouloirs.gameObject, l == 70), groupeCouloirs);
         toggle("Toggle14cercle", p12, true);
         champ("inputSecuriteInt", p12, "1");
         champ("inputSecuriteExt", p12, "1");
@@ -240,22 +250,42 @@ public static class Scene
         string[] cotes = { "Gauche", "Droite" };
         for (int c = 0; c < 2; c++)
         {
-            // les largeurs du but brésilien : enfants du même parent (Global.changeCombineBresilien*)
-            var butBr = creer("ButBresilien" + cotes[c], p13);
-            toggleButBr0[c] = toggle("Togglebb" + cotes[c] + "0", butBr, true);
-            foreach (string s in new[] { "1", "2", "11" }) toggle("Togglebb" + cotes[c] + s, butBr);
-            var basket = creer("BasketLateral" + cotes[c], p13);
-            toggleSansBasket0[c] = toggle("ToggleBasket" + cotes[c] + "0", basket, true);
-            toggle("ToggleBasket" + cotes[c] + "1", basket, false, true);
-            toggle("ToggleBasket" + cotes[c] + "2", basket, false, true);
-            toggle("ToggleBasket" + cotes[c] + "Comb0", basket);
-            toggle("ToggleBasket" + cotes[c] + "Comb1", basket);
+            bool g = c == 0;
+            // le but brésilien : aucun (0), 1 m, 2 m, 1 m 1 ; un groupe d'enfants du même parent (Global.changeCombineBresilien*)
+            var butBr = ajouter<ToggleGroup>("ButBresilien" + cotes[c], p13);
+            choix(toggleButBr0[c] = toggle("Togglebb" + cotes[c] + "0", butBr.gameObject, true), butBr);
+            foreach (var (s, largeur) in new[] { ("1", 100), ("2", 200), ("11", 101) })
+            {
+                var t = toggle("Togglebb" + cotes[c] + s, butBr.gameObject);
+                t.onValueChanged.AddListener(g ? palissadeHaut.switchBButBresilienGauche : palissadeHaut.switchBButBresilienDroite);
+                choix(t, butBr, () => { if (g) palissadeHaut.changeLargeurButBresilienGauche(largeur); else palissadeHaut.changeLargeurButBresilienDroite(largeur); });
+            }
+            // le panier latéral : aucun (0), haut (1, hauteur 0), grille haute (2, hauteur 1), ou combiné au but brésilien
+            var basket = ajouter<ToggleGroup>("BasketLateral" + cotes[c], p13);
+            choix(toggleSansBasket0[c] = toggle("ToggleBasket" + cotes[c] + "0", basket.gameObject, true), basket);
+            toggleSansBasket0[c].onValueChanged.AddListener(g ? palissadeHaut.razBPanierBasketLateralGauche : palissadeHaut.razBPanierBasketLateralDroite);
+            for (int h = 0; h < 4; h++)
+            {
+                int hauteur = h % 2;
+                var t = toggle("ToggleBasket" + cotes[c] + (h < 2 ? "" + (h + 1) : "Comb" + hauteur), basket.gameObject, false, h < 2);
+                if (h < 2) t.onValueChanged.AddListener(g ? palissadeHaut.switchBPanierBasketLateralGauche : palissadeHaut.switchBPanierBasketLateralDroite);
+                else
+                {
+                    t.onValueChanged.AddListener(g ? scriptGlobal.changeCombineBresilienGauche : scriptGlobal.changeCombineBresilienDroite);
+                    t.onValueChanged.AddListener(g ? palissadeHaut.switchBCombineLateralGauche : palissadeHaut.switchBCombineLateralDroite);
+                }
+                choix(t, basket, () => { if (g) palissadeHaut.changeHauteurBPanierBasketLateralGauche(hauteur); else palissadeHaut.changeHauteurBPanierBasketLateralDroite(hauteur); });
+            }
         }
 
         var p21 = panneau("PanelE21", panneaux, "MotionP2-1");
-        toggle("ToggleDroit", p21);
-        toggle("ToggleArrondi", p21);
-        toggle("Toggle45", p21, true);
+        var typeAngle = ajouter<ToggleGroup>("TypeAngle", p21);
+        string[] angles = { "ToggleDroit", "ToggleArrondi", "Toggle45" };
+        for (int a = 0; a < 3; a++)
+        {
+            int type = a;
+            choix(toggle(angles[a], typeAngle.gameObject, a == 2), typeAngle, () => palissadeHaut.changeTypeAngle(type));
+        }
         toggle("ToggleAngleFronton", p21);
         toggle("ToggleAnglePalissade", p21, true);
         int[] hauteurCadres = { 1, 1, 2, 2 };
@@ -267,7 +297,8 @@ public static class Scene
             foreach (string h in new[] { "0", "0B", "1", "2", "3", "4" }) toggle("ToggleHauteurPB" + s + h, p21, h == "0", h == "0B");
         toggle("TogglePoteauxGalva", p21).onValueChanged.AddListener(scriptGlobal.switchBPoteauxGalva);
         toggle("ToggleEntretoises", p21).onValueChanged.AddListener(scriptGlobal.switchEntretoises);
-        toggle("ToggleScellement", p21);
+        // allumé : scellement, sans platines
+        toggle("ToggleScellement", p21).onValueChanged.AddListener(b => scriptGlobal.switchPlatinesVisibles(!b));
 
         var p31 = panneau("PanelE31", panneaux, "MotionP3-1");
         var p311 = groupe("PanelE31-1", p31).gameObject;

@@ -1352,6 +1352,8 @@ public class savePHP : MonoBehaviour
     }
     void majUIGlobales()
     {
+        // les toggles du but brésilien enlèvent le panier latéral de leur côté : on garde l'état chargé pour ses toggles
+        bool bPanierBasketLateralGauche = Global.bPanierBasketLateralGauche, bPanierBasketLateralDroite = Global.bPanierBasketLateralDroite;
 
         if (Global.bEntretoiseVisible)
         {
@@ -1493,7 +1495,7 @@ public class savePHP : MonoBehaviour
         // A width of 102 leaves the lateral basket toggles untouched.
         if (Global.largeurButBresilienGauche != 102)
         {
-            if (Global.bPanierBasketLateralGauche)
+            if (bPanierBasketLateralGauche)
             {
                 if (Global.hauteurPanierBasketLateralGauche == 0)
                 {
@@ -1517,7 +1519,7 @@ public class savePHP : MonoBehaviour
 
         if (Global.largeurButBresilienDroite != 102)
         {
-            if (Global.bPanierBasketLateralDroite)
+            if (bPanierBasketLateralDroite)
             {
                 if (Global.hauteurPanierBasketLateralDroite == 0)
                 {

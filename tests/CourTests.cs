@@ -74,6 +74,39 @@ public class CourTests : Banc
             g => Assert.True(g.bCombineBresilien));
     }
 
+    // Through the scene's toggles: a Brazilian goal then a side basket on the same side keeps the goal, with the basket
+    // on it; 3 m frames switch "no side basket" on, which takes the baskets off and leaves the goal.
+    [Fact]
+    public void ButBresilienEtPaniersLaterauxParLeursToggles()
+    {
+        Action("TogglebbGauche1 isOn true");
+        Action("ToggleBasketGauche1 isOn true");
+        Action("ToggleBasketDroite2 isOn true");
+        int but = Indice("PalissadeHaut", "butBresilien1m(Clone)");
+        Assert.True(Actif("PalissadeHaut/#" + but + "/faceBut/panierHaut"));
+        Assert.Contains("poteauBasket(Clone)", Enfants("PalissadeHaut"));
+
+        Action("palissadeBas changeHauteurGrilles 3");
+        Assert.True(Composant<UnityEngine.UI.Toggle>("ToggleBasketGauche0").isOn);
+        Assert.False(Global.bPanierBasketLateralGauche || Global.bPanierBasketLateralDroite);
+        Assert.DoesNotContain("poteauBasket(Clone)", Enfants("PalissadeHaut"));
+        but = Indice("PalissadeHaut", "butBresilien1m(Clone)");
+        Assert.False(Actif("PalissadeHaut/#" + but + "/faceBut/panierHaut"));
+    }
+
+    // A corner type that the court's length can't hold is refused: its toggle goes off and the previous one comes back.
+    [Fact]
+    public void TypeAngleRefuseRemetSonToggle()
+    {
+        Action("Piste longueurTerrain 400");
+        Action("ToggleDroit isOn true");
+        Action("TogglebbGauche1 isOn true");
+        Action("TogglebbDroite1 isOn true");
+        Action("Toggle45 isOn true");
+        Assert.Equal(0, Global.angleType);
+        Assert.Equal(new[] { true, false, false }, new[] { "ToggleDroit", "ToggleArrondi", "Toggle45" }.Select(t => Composant<UnityEngine.UI.Toggle>(t).isOn));
+    }
+
     [Fact]
     public void AnglesHauteursTypeEtPareBallonDesPalissades()
     {

@@ -159,7 +159,9 @@ public class ProjetTests : Banc
     public void OuvrirParCodeRendCeQuiEtaitEnregistre()
     {
         string code = CreerProjet();
-        Actions("Global changeGrilleEditable true", "click PalissadeHaut/#2/#0", "Global changeTypeGrille 1",
+        // options first: rebuilding a line puts its panels back to the default
+        Actions("TogglebbGauche1 isOn true", "ToggleBasketGauche1 isOn true",
+            "Global changeGrilleEditable true", "click PalissadeHaut/#2/#0", "Global changeTypeGrille 1",
             "Global changePoteauEditable true", "click PalissadeHaut/#3", "Global doublerPoteau true",
             "ToggleCouleur3 isOn true", "ScriptUICouleur selectionnerObjet 1", "ScriptUICouleur changeCouleur 3",
             "Global switchEntretoises true", "Piste largeurCouloirs 90");
@@ -174,6 +176,7 @@ public class ProjetTests : Banc
         Assert.Equal(90, Composant<piste>("Piste").largeurCouloirs);
         Assert.True(Composant<Toggle>("Toggle90cm").isOn);
         Assert.True(Global.bEntretoiseVisible);
+        Assert.True(Global.bButBresilienGauche && Global.bPanierBasketLateralGauche);
         Assert.Equal(3, Composant<majUIcouleurs>("ScriptUICouleur").indiceCouleurTerrain);
         Assert.Equal("grilleBois2m", Composant<MeshFilter>("PalissadeHaut/#2/#0").mesh.name);
         Assert.True(Composant<poteau>("PalissadeHaut/#3").bDouble);
