@@ -56,8 +56,9 @@ public static class Hote
                 case "drag": Glisser(Trouver(mots[1]), mots.Length > 2 ? Trouver(mots[2]) : null); break;
                 case "hold":
                     string[] m = ligne.Trim().Split(' ');
+                    double secondes = double.Parse(m[3], CultureInfo.InvariantCulture);
                     Moteur.DefinirAxe(m[1], float.Parse(m[2], CultureInfo.InvariantCulture));
-                    Moteur.ExecuterPendant(double.Parse(m[3], CultureInfo.InvariantCulture));
+                    Moteur.ExecuterPendant(secondes);
                     Moteur.DefinirAxe(m[1], 0);
                     break;
                 default: Appeler(Trouver(mots[0]), mots[1], mots.Length > 2 ? mots[2] : null); break;

@@ -465,6 +465,7 @@ public static class Scene
         scriptCouleurs.imageRappelCouleur = imageRappelCouleur;
         scriptCouleurs.frontonGauche = frontonGauche;
         scriptCouleurs.UITextCouleurchoisie = texteCouleurChoisie;
+        scriptCouleurs.objetSelec = 1;  // le terrain, comme ToggleCouleurTerrain allumé
 
         scriptScreenshot.canvaHeader = canvaHeader;
         scriptScreenshot.canvaFooter = canvaFooter.gameObject;

@@ -99,10 +99,10 @@ public class piste : MonoBehaviour
         largeurTerrainVraie = largeurVraiecm;
     }
 
-    /*longueur minimale du terrain (m) pour ce type d'angle : les deux angles et les buts bresiliens doivent tenir sur la palissade*/
+    /*longueur minimale du terrain (m) pour ce type d'angle : la palissade (le terrain moins 200 cm et le surplus des angles, palissade.majLigne) doit tenir les deux angles et les buts bresiliens*/
     public int checkLongueurMinButBr(int typeAngle)
     {
-        int longueurcm = 0;
+        int longueurcm = 200;
         if (typeAngle == 1)
         {
             longueurcm += 2 * (int)Global.tailleObjets["grilleAngleRond"];

@@ -147,8 +147,6 @@ public class ButTests : Banc
     [InlineData(droite, 70f)]
     public void CameraDuButTourneAutourDeLaVerticaleFaceAuBut(string but, float angle)
     {
-        Hote.Trouver(but + "/cameraBut").SetActive(true);
-        Moteur.Executer();
         Transform camera = Hote.Trouver(but + "/cameraBut").transform;
         Assert.Equal(angle, camera.GetComponent<cameraOrbitale>().initialAngleX);
         Vector3 haut = camera.rotation * new Vector3(0, 1, 0), avant = camera.rotation * new Vector3(0, 0, 1);

@@ -159,8 +159,9 @@ public class CouleursTests : Banc
     {
         Transform cercle = Hote.Trouver("CercleCentreTerrain").transform;
         Transform marquage = Composant<fronton>("FrontonGauche").GetComponentInChildren<but>().transform.GetChild(0).GetChild(8);
-        Selectionner(1);
+        // le premier choix du projet : le terrain est la partie choisie d'entrée
         Action("ToggleCouleur0 isOn true");
+        Assert.Equal(Global.sCouleursTerrain[0], NomRappel);
         Assert.Equal((true, false), (cercle.GetChild(0).gameObject.activeSelf, cercle.GetChild(1).gameObject.activeSelf));
         Assert.Equal((true, false), (marquage.GetChild(0).gameObject.activeSelf, marquage.GetChild(1).gameObject.activeSelf));
         Action("ToggleCouleur5 isOn true");

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The court: fences, end walls with their goals, corners and track, built when the designer opens, and each option
@@ -93,6 +94,22 @@ public class CourTests : Banc
         Action("PalissadeHaut switchPareBallon 4");
         Assert.True(Actif("PalissadeHaut/#" + grille + "/grilleBase/pareFilet45/filet4m"));
         Assert.False(Actif("PalissadeHaut/#" + grille + "/grilleBase/pareFilet45/filet2m"));
+    }
+
+    // a 6 m court with two 2 m Brazilian goals and square corners: its fence can't hold round corners
+    [Fact]
+    public void AngleRefuseQuandLaPalissadeNeLeTientPas()
+    {
+        Action("PalissadeHaut changeTypeAngle 0");
+        Action("PalissadeHaut changeLargeurButBresilienGauche 200");
+        Action("PalissadeHaut changeLargeurButBresilienDroite 200");
+        Action("Piste longueurTerrain 600");
+        Action("PalissadeHaut switchBButBresilienGauche true");
+        Action("PalissadeHaut switchBButBresilienDroite true");
+        Action("PalissadeHaut changeTypeAngle 1");
+        Assert.Equal(0, Global.angleType);
+        Assert.True(Composant<Toggle>("ToggleDroit").isOn);
+        Assert.Equal(new[] { "poteau1(Clone)", "butBresilien2m(Clone)", "poteau1(Clone)", "butBresilien2m(Clone)", "poteau1(Clone)" }, Enfants("PalissadeHaut"));
     }
 
     [Fact]

@@ -71,8 +71,14 @@ public class HoteTests : Banc
     public void JoueurAvanceSelonVitesseAxeEtTemps()
     {
         float x = Hote.Trouver("CameraMain").transform.position.x;
+        System.Threading.Thread.Sleep(500);  // the wait for the next action does not count
         Action("hold Horizontal 1 0.5");
         Assert.InRange(Hote.Trouver("CameraMain").transform.position.x - x, 2f, 3f);
+        // an incomplete action leaves no axis held
+        x = Hote.Trouver("CameraMain").transform.position.x;
+        Assert.Contains("incomplete action", Action("hold Horizontal 1"));
+        Action("hold Vertical 1 0.2");
+        Assert.Equal(x, Hote.Trouver("CameraMain").transform.position.x);
         Assert.Contains("toto", Action("Global toto"));
     }
 
