@@ -43,7 +43,8 @@ public static class Scene
         return x;
     }
 
-    // une option : un seul toggle allumé du groupe ; allumé, le toggle passe sa valeur (ses autres appels suivent isOn)
+    // une option : un seul toggle allumé du groupe ; allumé, le toggle passe sa valeur (ses autres appels, ajoutés avant ou
+    // après, suivent isOn)
     static void choix(Toggle t, ToggleGroup g, System.Action valeur = null)
     {
         t.group = g;
@@ -257,10 +258,11 @@ public static class Scene
             foreach (var (s, largeur) in new[] { ("1", 100), ("2", 200), ("11", 101) })
             {
                 var t = toggle("Togglebb" + cotes[c] + s, butBr.gameObject);
-                t.onValueChanged.AddListener(g ? palissadeHaut.switchBButBresilienGauche : palissadeHaut.switchBButBresilienDroite);
                 choix(t, butBr, () => { if (g) palissadeHaut.changeLargeurButBresilienGauche(largeur); else palissadeHaut.changeLargeurButBresilienDroite(largeur); });
+                t.onValueChanged.AddListener(g ? palissadeHaut.switchBButBresilienGauche : palissadeHaut.switchBButBresilienDroite);
             }
             // le panier latéral : aucun (0), haut (1, hauteur 0), grille haute (2, hauteur 1), ou combiné au but brésilien
+            // (sa hauteur en dernier : changeCombineBresilien* ne reconstruit pas la ligne)
             var basket = ajouter<ToggleGroup>("BasketLateral" + cotes[c], p13);
             choix(toggleSansBasket0[c] = toggle("ToggleBasket" + cotes[c] + "0", basket.gameObject, true), basket);
             toggleSansBasket0[c].onValueChanged.AddListener(g ? palissadeHaut.razBPanierBasketLateralGauche : palissadeHaut.razBPanierBasketLateralDroite);
@@ -268,13 +270,13 @@ public static class Scene
             {
                 int hauteur = h % 2;
                 var t = toggle("ToggleBasket" + cotes[c] + (h < 2 ? "" + (h + 1) : "Comb" + hauteur), basket.gameObject, false, h < 2);
-                if (h < 2) t.onValueChanged.AddListener(g ? palissadeHaut.switchBPanierBasketLateralGauche : palissadeHaut.switchBPanierBasketLateralDroite);
-                else
+                if (h >= 2)
                 {
                     t.onValueChanged.AddListener(g ? scriptGlobal.changeCombineBresilienGauche : scriptGlobal.changeCombineBresilienDroite);
                     t.onValueChanged.AddListener(g ? palissadeHaut.switchBCombineLateralGauche : palissadeHaut.switchBCombineLateralDroite);
                 }
                 choix(t, basket, () => { if (g) palissadeHaut.changeHauteurBPanierBasketLateralGauche(hauteur); else palissadeHaut.changeHauteurBPanierBasketLateralDroite(hauteur); });
+                if (h < 2) t.onValueChanged.AddListener(g ? palissadeHaut.switchBPanierBasketLateralGauche : palissadeHaut.switchBPanierBasketLateralDroite);
             }
         }
 

@@ -88,24 +88,11 @@ public class CourTests : Banc
         Assert.Contains("poteauBasket(Clone)", Enfants("PalissadeHaut"));
 
         Action("palissadeBas changeHauteurGrilles 3");
-        Assert.True(Composant<UnityEngine.UI.Toggle>("ToggleBasketGauche0").isOn);
+        Assert.True(Composant<Toggle>("ToggleBasketGauche0").isOn);
         Assert.False(Global.bPanierBasketLateralGauche || Global.bPanierBasketLateralDroite);
         Assert.DoesNotContain("poteauBasket(Clone)", Enfants("PalissadeHaut"));
         but = Indice("PalissadeHaut", "butBresilien1m(Clone)");
         Assert.False(Actif("PalissadeHaut/#" + but + "/faceBut/panierHaut"));
-    }
-
-    // A corner type that the court's length can't hold is refused: its toggle goes off and the previous one comes back.
-    [Fact]
-    public void TypeAngleRefuseRemetSonToggle()
-    {
-        Action("Piste longueurTerrain 400");
-        Action("ToggleDroit isOn true");
-        Action("TogglebbGauche1 isOn true");
-        Action("TogglebbDroite1 isOn true");
-        Action("Toggle45 isOn true");
-        Assert.Equal(0, Global.angleType);
-        Assert.Equal(new[] { true, false, false }, new[] { "ToggleDroit", "ToggleArrondi", "Toggle45" }.Select(t => Composant<UnityEngine.UI.Toggle>(t).isOn));
     }
 
     [Fact]
@@ -129,19 +116,19 @@ public class CourTests : Banc
         Assert.False(Actif("PalissadeHaut/#" + grille + "/grilleBase/pareFilet45/filet2m"));
     }
 
-    // a 6 m court with two 2 m Brazilian goals and square corners: its fence can't hold round corners
+    // Through the corner toggles: a corner type that the fence can't hold (a 6 m court with two 2 m Brazilian goals; the
+    // line takes 2 m and the corners' extra size off the length) is refused, the previous toggle comes back alone, and
+    // the fence stays whole.
     [Fact]
     public void AngleRefuseQuandLaPalissadeNeLeTientPas()
     {
-        Action("PalissadeHaut changeTypeAngle 0");
-        Action("PalissadeHaut changeLargeurButBresilienGauche 200");
-        Action("PalissadeHaut changeLargeurButBresilienDroite 200");
+        Action("ToggleDroit isOn true");
         Action("Piste longueurTerrain 600");
-        Action("PalissadeHaut switchBButBresilienGauche true");
-        Action("PalissadeHaut switchBButBresilienDroite true");
-        Action("PalissadeHaut changeTypeAngle 1");
+        Action("TogglebbGauche2 isOn true");
+        Action("TogglebbDroite2 isOn true");
+        Action("ToggleArrondi isOn true");
         Assert.Equal(0, Global.angleType);
-        Assert.True(Composant<Toggle>("ToggleDroit").isOn);
+        Assert.Equal(new[] { true, false, false }, new[] { "ToggleDroit", "ToggleArrondi", "Toggle45" }.Select(t => Composant<Toggle>(t).isOn));
         Assert.Equal(new[] { "poteau1(Clone)", "butBresilien2m(Clone)", "poteau1(Clone)", "butBresilien2m(Clone)", "poteau1(Clone)" }, Enfants("PalissadeHaut"));
     }
 
