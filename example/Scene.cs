@@ -252,13 +252,15 @@ public static class Scene
         for (int c = 0; c < 2; c++)
         {
             bool g = c == 0;
+            System.Action<int> largeurButBr = g ? palissadeHaut.changeLargeurButBresilienGauche : palissadeHaut.changeLargeurButBresilienDroite;
+            System.Action<int> hauteurPanier = g ? palissadeHaut.changeHauteurBPanierBasketLateralGauche : palissadeHaut.changeHauteurBPanierBasketLateralDroite;
             // le but brésilien : aucun (0), 1 m, 2 m, 1 m 1 ; un groupe d'enfants du même parent (Global.changeCombineBresilien*)
             var butBr = ajouter<ToggleGroup>("ButBresilien" + cotes[c], p13);
             choix(toggleButBr0[c] = toggle("Togglebb" + cotes[c] + "0", butBr.gameObject, true), butBr);
             foreach (var (s, largeur) in new[] { ("1", 100), ("2", 200), ("11", 101) })
             {
                 var t = toggle("Togglebb" + cotes[c] + s, butBr.gameObject);
-                choix(t, butBr, () => { if (g) palissadeHaut.changeLargeurButBresilienGauche(largeur); else palissadeHaut.changeLargeurButBresilienDroite(largeur); });
+                choix(t, butBr, () => largeurButBr(largeur));
                 t.onValueChanged.AddListener(g ? palissadeHaut.switchBButBresilienGauche : palissadeHaut.switchBButBresilienDroite);
             }
             // le panier latéral : aucun (0), haut (1, hauteur 0), grille haute (2, hauteur 1), ou combiné au but brésilien
@@ -266,17 +268,20 @@ public static class Scene
             var basket = ajouter<ToggleGroup>("BasketLateral" + cotes[c], p13);
             choix(toggleSansBasket0[c] = toggle("ToggleBasket" + cotes[c] + "0", basket.gameObject, true), basket);
             toggleSansBasket0[c].onValueChanged.AddListener(g ? palissadeHaut.razBPanierBasketLateralGauche : palissadeHaut.razBPanierBasketLateralDroite);
-            for (int h = 0; h < 4; h++)
+            for (int h = 0; h < 2; h++)
             {
-                int hauteur = h % 2;
-                var t = toggle("ToggleBasket" + cotes[c] + (h < 2 ? "" + (h + 1) : "Comb" + hauteur), basket.gameObject, false, h < 2);
-                if (h >= 2)
-                {
-                    t.onValueChanged.AddListener(g ? scriptGlobal.changeCombineBresilienGauche : scriptGlobal.changeCombineBresilienDroite);
-                    t.onValueChanged.AddListener(g ? palissadeHaut.switchBCombineLateralGauche : palissadeHaut.switchBCombineLateralDroite);
-                }
-                choix(t, basket, () => { if (g) palissadeHaut.changeHauteurBPanierBasketLateralGauche(hauteur); else palissadeHaut.changeHauteurBPanierBasketLateralDroite(hauteur); });
-                if (h < 2) t.onValueChanged.AddListener(g ? palissadeHaut.switchBPanierBasketLateralGauche : palissadeHaut.switchBPanierBasketLateralDroite);
+                int hauteur = h;
+                var t = toggle("ToggleBasket" + cotes[c] + (h + 1), basket.gameObject, false, true);
+                choix(t, basket, () => hauteurPanier(hauteur));
+                t.onValueChanged.AddListener(g ? palissadeHaut.switchBPanierBasketLateralGauche : palissadeHaut.switchBPanierBasketLateralDroite);
+            }
+            for (int h = 0; h < 2; h++)
+            {
+                int hauteur = h;
+                var t = toggle("ToggleBasket" + cotes[c] + "Comb" + h, basket.gameObject);
+                t.onValueChanged.AddListener(g ? scriptGlobal.changeCombineBresilienGauche : scriptGlobal.changeCombineBresilienDroite);
+                t.onValueChanged.AddListener(g ? palissadeHaut.switchBCombineLateralGauche : palissadeHaut.switchBCombineLateralDroite);
+                choix(t, basket, () => hauteurPanier(hauteur));
             }
         }
 
