@@ -858,9 +858,11 @@ public class Global : MonoBehaviour
         bVolley = true;
         //bresilien
         bButBresilienGauche = bButBresilienDroite = false;
+        bCombineBresilienGauche = bCombineBresilienDroite = false;
         largeurButBresilienDroite = largeurButBresilienGauche = 100;
         //angle
         angleType = 2;
+        bAnglesDansPalissade = true;
         //Effacer
         etatEffacement = false;
         //Pare-ballon
@@ -889,6 +891,8 @@ public class Global : MonoBehaviour
         hauteurPanierBasketLateralGauche = 1;
         hauteurPanierBasketLateralDroite = 0;
 
+        bButPanierBasketPrincipalGauche = bButPanierBasketPrincipalDroite = true;
+        bGrilleHauteButGauche = bGrilleHauteButDroite = true;
         bPanierBasketGauche = false;
         bPanierBasketDroite = false;
         hauteurPanierBasketGauche = 0;
@@ -915,9 +919,9 @@ public class Global : MonoBehaviour
         CapteurReceptionAccessoire = null;
 
         //buts
-        butGaucheRemplissageCoteGauche = 0;
-        butGaucheRemplissageCoteDroite = 0;
-        butDroiteRemplissageCoteGauche = 0;
+        butGaucheRemplissageCoteGauche = 2;
+        butGaucheRemplissageCoteDroite = 2;
+        butDroiteRemplissageCoteGauche = 2;
         butDroiteRemplissageCoteDroite = 4;
         butGaucheRemplissageHaut = 0;
         butGaucheRemplissageBas = 0;

@@ -24,7 +24,8 @@ public class capteurAccessoire : MonoBehaviour
     {
         if (Global.bDragAccessoire)
         {
-            // Each drag-over creates a new box. Only the latest one is tracked for destruction.
+            // Each drag-over replaces the box, so only one is ever shown and tracked for destruction.
+            Destroy(bloc);
             bloc = (GameObject)Instantiate(Resources.Load("objets/utils/conteneurBoiteRouge"), gameObject.transform.position, Quaternion.Euler(0, 0, 0));
             int tailleAccessoire = Global.tailleAccessoireInsert;
             // On side walls the accessory's length runs along Z. On other walls it runs along X.
@@ -60,8 +61,11 @@ public class capteurAccessoire : MonoBehaviour
     /// </summary>
     public void OnDisable()
     {
-        Global.bDragAccessoireLache = false;
         Destroy(bloc);
-        Global.CapteurReceptionAccessoire = null;
+        if (Global.CapteurReceptionAccessoire == gameObject)
+        {
+            Global.bDragAccessoireLache = false;
+            Global.CapteurReceptionAccessoire = null;
+        }
     }
 }

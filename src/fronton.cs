@@ -322,6 +322,9 @@ public class fronton : MonoBehaviour
 
         else
             return;
+        // a 0.5 m span has cleared the line (CreerGrille): nothing to build
+        if (tabBase[1] == null)
+            return;
 
         construireLigne();
     }
@@ -1110,10 +1113,10 @@ public class fronton : MonoBehaviour
         {
             cercleCentreTerrain.transform.GetChild(0).gameObject.SetActive(false);
             cercleCentreTerrain.transform.GetChild(1).gameObject.SetActive(false);
-            razLignesCercles(frontonGauche.GetComponentInChildren<but>());
-            razLignesCercles(frontonDroite.GetComponentInChildren<but>());
-            majLignesCercles(frontonGauche.GetComponentInChildren<but>());
-            majLignesCercles(frontonDroite.GetComponentInChildren<but>());
+            razLignesCercles(frontonGauche.GetComponent<fronton>().butFronton.GetComponentInChildren<but>());
+            razLignesCercles(frontonDroite.GetComponent<fronton>().butFronton.GetComponentInChildren<but>());
+            majLignesCercles(frontonGauche.GetComponent<fronton>().butFronton.GetComponentInChildren<but>());
+            majLignesCercles(frontonDroite.GetComponent<fronton>().butFronton.GetComponentInChildren<but>());
 
             // The centre circle is aligned 0.1 m past this goal's marking mask.
             Transform masqueLigne = butFronton.transform.GetChild(0).GetChild(8).GetChild(0);
@@ -1127,8 +1130,10 @@ public class fronton : MonoBehaviour
         {
             if (longueurTerrain < 1500)
             {
-                razLignesCercles(frontonGauche.GetComponentInChildren<but>());
-                razLignesCercles(frontonDroite.GetComponentInChildren<but>());
+                cercleCentreTerrain.transform.GetChild(0).gameObject.SetActive(false);
+                cercleCentreTerrain.transform.GetChild(1).gameObject.SetActive(false);
+                razLignesCercles(frontonGauche.GetComponent<fronton>().butFronton.GetComponentInChildren<but>());
+                razLignesCercles(frontonDroite.GetComponent<fronton>().butFronton.GetComponentInChildren<but>());
             }
         }
         float deltaAngle = 0f;
@@ -1324,25 +1329,25 @@ public class fronton : MonoBehaviour
     }
 
     /// <summary>
-    /// Each match lowers (sens &lt; 0) or raises (sens &gt; 0) the bound. The search therefore ends
-    /// on the lowest or the highest index beyond indicePoteau. Returns 1 if no panel is found.
+    /// Keeps the first-level panel nearest to indicePoteau before it (sens &lt; 0) or after it
+    /// (sens &gt; 0), and returns its height. Returns 1 if no panel is found.
     /// </summary>
     public int getHauteurPrecNextGrille(int indicePoteau, int sens)
 
     {
-        int prochaineindice = indicePoteau;
+        int prochaineindice = sens < 0 ? 0 : tabBase.Length;
         grille grilleRecup = null;
 
         foreach (grille grilleTemp in gameObject.GetComponentsInChildren<grille>())
         {
             if (grilleTemp.niveau == 1)
             {
-                if (sens < 0 && prochaineindice > grilleTemp.indice)
+                if (sens < 0 && grilleTemp.indice < indicePoteau && prochaineindice < grilleTemp.indice)
                 {
                     grilleRecup = grilleTemp;
                     prochaineindice = grilleTemp.indice;
                 }
-                else if (sens > 0 && prochaineindice < grilleTemp.indice)
+                else if (sens > 0 && grilleTemp.indice > indicePoteau && prochaineindice > grilleTemp.indice)
                 {
                     grilleRecup = grilleTemp;
                     prochaineindice = grilleTemp.indice;

@@ -1901,6 +1901,11 @@ public class palissade : MonoBehaviour
         // The gaps have to be filled with panels before the accessory slots are worked out,
         // because the slot rules read the panel names in tabConstruction.
         remplirIntervalles();
+        // a two-case gap has cleared the line (remplirIntervalles): nothing to place or build
+        if (tabBase[1] == null)
+        {
+            return;
+        }
 
         // Slots are tried only on odd, post-position cases from 3 up to nbCases-3, for each
         // accessory width of 1, 2 and 3 m.
@@ -2342,7 +2347,7 @@ public class palissade : MonoBehaviour
                 {
                     tempTabAccessoiresConstruction[position - (2 * lieCorectifXObjet)] = "poteauBasket";
                 }
-                else
+                else if ((position - (2 * lieCorectifXObjet)) == case75)
                 {
                     tempTabAccessoiresConstruction[position - (2 * lieCorectifXObjet)] = "poteau1";
                 }
@@ -2368,7 +2373,7 @@ public class palissade : MonoBehaviour
                 {
                     tempTabAccessoiresConstruction[position + (2 * lieCorectifXObjet)] = "poteauBasket";
                 }
-                else
+                else if ((position + (2 * lieCorectifXObjet)) == case75)
                 {
                     tempTabAccessoiresConstruction[position + (2 * lieCorectifXObjet)] = "poteau1";
                 }
@@ -2678,7 +2683,7 @@ public class palissade : MonoBehaviour
                         }
                         else
                         {
-                            parentCadre.lancerChangeMateriau(0);
+                            parentCadre.lancerChangeMateriau(Global.typeGrille);
 
                         }
                     }
@@ -3003,7 +3008,7 @@ public class palissade : MonoBehaviour
         }
         else
         {
-            if (nomAccessoire.Contains("Poubelle") || nomAccessoire.Contains("Banc"))
+            if (nomAccessoire.Contains("Poubelle") || nomAccessoire.Contains("Velo") || nomAccessoire.Contains("Banc"))
             {
                 countNbPoubelles -= 1;
                 if (countNbPoubelles == 0)

@@ -57,7 +57,7 @@ public class piste : MonoBehaviour
    void Update()
     {      
         // Scales are rewritten every frame, so outside changes to the scale of these two objects
-        // do not last. Dividing by 1000 gives 2.74 by 1.84 for the default platform.
+        // do not last. Dividing by 1000 gives 3.08 by 2.18 for the default platform.
         PlateForme.transform.localScale = new Vector3(longueurPF/1000.0f, 0.1f,largeurPF/1000.0f);
         Terrain.transform.localScale = new Vector3(longueurTerrain / 1000.0f, 0.1f, largeurTerrain / 1000.0f);
     }
@@ -66,9 +66,9 @@ public class piste : MonoBehaviour
     void calculAB()
     {
         // Each side adds the inner margin, all lanes and the outer margin once. Defaults give 2400
-        // + 100 + 140 + 100 = 2740, and 1840 for the width.
-        longueurPF = longueurTerrain + securiteInterieurPiste + nbCouloirs * largeurCouloirs + securiteAutourPiste;
-        largeurPF = largeurTerrain + securiteInterieurPiste + nbCouloirs * largeurCouloirs + securiteAutourPiste;
+        // + 2 * (100 + 140 + 100) = 3080, and 2180 for the width.
+        longueurPF = longueurTerrain + 2 * (securiteInterieurPiste + nbCouloirs * largeurCouloirs + securiteAutourPiste);
+        largeurPF = largeurTerrain + 2 * (securiteInterieurPiste + nbCouloirs * largeurCouloirs + securiteAutourPiste);
         // Exceeding the maximum is only logged. The computed size is kept and used as it is.
         if (longueurPF > longueurPFMax)
         {
@@ -315,16 +315,16 @@ public class piste : MonoBehaviour
             for (int i = 0; i < nbCouloirs; i++)
             {
                 // Centre of lane i on the straight sides, measured from the platform's end.
-                // Defaults with i = 0 give 1370 - 100 - 35 = 1235.
+                // Defaults with i = 0 give 1540 - 100 - 35 = 1405.
                 positionX = longueurPF / 2 - securiteAutourPiste - largeurCouloirs / 2 - i * largeurCouloirs;
                 // The curve centres sit at the field's ends. Defaults give 1200.
                 positionXRond = longueurTerrain / 2;
                 positionZ = largeurPF / 2 - securiteAutourPiste - largeurCouloirs / 2 - i * largeurCouloirs;
                 // Offset along z of the curve centres, equal to half the straight side length.
-                // Defaults give (1840 - 340) / 2 = 750.
+                // Defaults give (2180 - 680) / 2 = 750.
                 positionZAngle = (largeurPF - (longueurPF - longueurTerrain)) / 2;
-                // The radius shrinks by one lane per i. Defaults with i = 0 give 340 / 2 - 35 -
-                // 100 = 35, so a lane index past the margin gives a negative radius.
+                // The radius shrinks by one lane per i. Defaults with i = 0 give 680 / 2 - 35 -
+                // 100 = 205, and 135 with i = 1.
                 rayonPiste= (longueurPF-longueurTerrain)/2 - largeurCouloirs / 2 - securiteAutourPiste - i * largeurCouloirs;
                                                
 
@@ -359,7 +359,7 @@ public class piste : MonoBehaviour
                 pistei.gameObject.name = SInom1;
                 pistei.transform.parent = ConteneurPiste.transform;
                 // The side straight's length is largeurPF + longueurTerrain - longueurPF. Defaults
-                // give 1840 + 2400 - 2740 = 1500, the same as largeurTerrain.
+                // give 2180 + 2400 - 3080 = 1500, the same as largeurTerrain.
                 pistei.GetComponent<Animation>()["AnimPiste"].time = ((largeurPF+longueurTerrain-longueurPF) / 10.0f) / 30.0f;
                 pistei.GetComponent<Animation>()["AnimPiste"].speed = 0;
                 pistei.GetComponent<Animation>().Play("AnimPiste");

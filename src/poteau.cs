@@ -113,6 +113,7 @@ public class poteau : MonoBehaviour
                                     int iHauteurChange = Mathf.Max(iHauteur, Global.hauteurCadresDefaut2);
                                     changeHauteur(iHauteurChange);
                                 }
+                                else { changeHauteur(iHauteur); }
                             }
                             //angle haut droit
                             else

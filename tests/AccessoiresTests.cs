@@ -119,6 +119,40 @@ public class AccessoiresTests : Banc
         Assert.Equal(new[] { "accessoireBanc", "accessoirePortail2m" }, Accessoires("PalissadeHaut").Select(a => a.nomAccessoire).OrderBy(n => n));
     }
 
+    // The engine may pass over a target twice before leaving it, and disable another target meanwhile: one red box,
+    // gone with the drag-out, and the drop still lands on the target under the item.
+    [Fact]
+    public void DeuxSurvolsEtUneAutreCibleDesactiveeGardentLaCible()
+    {
+        NouveauProjet();
+        GameObject banc = Hote.Trouver("DragInsertAccessoireBanc"), cible = Hote.Trouver(capteurBancHaut);
+        banc.SendMessage("OnBeginDrag");
+        cible.SendMessage("OnDragOver", banc);
+        cible.SendMessage("OnDragOver", banc);
+        Hote.Trouver(capteurPortail2m).SetActive(false);
+        banc.SendMessage("OnEndDrag");
+        cible.SendMessage("OnDragOut", banc);
+        Moteur.Executer();
+        Assert.Equal("accessoireBanc", Assert.Single(Accessoires("PalissadeHaut")).nomAccessoire);
+        Assert.DoesNotContain(Moteur.Objets, o => o.name.StartsWith("conteneurBoiteRouge"));
+    }
+
+    // A 2 m gate whose left end post (top line), then right end post (bottom line), falls on the side basket's post.
+    [Fact]
+    public void PortailContreLePanierLateralGardeLePanier()
+    {
+        NouveauProjet();
+        Action("PalissadeHaut switchBPanierBasketLateralGauche true");
+        Action("Global changeTailleAccessoireInter 2");
+        Action("drag DragInsertAccessoirePortail " + capteurPortail2m);
+        Action("drag DragInsertAccessoirePortail ConteneurCapteurs2m/ConteneurCapteurs2mBas/#1/capteur");
+        foreach (string ligne in new[] { "PalissadeHaut", "palissadeBas" })
+        {
+            Assert.Equal("poteauBasket", Composant<palissade>(ligne).tabConstruction[21]);
+            Assert.Contains("poteauBasket(Clone)", Action("dump " + ligne + " 1"));
+        }
+    }
+
     [Fact]
     public void SupprimerUnAccessoire()
     {

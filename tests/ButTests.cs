@@ -77,6 +77,28 @@ public class ButTests : Banc
         Assert.True(Actif(but + "/modeleBut/grillesHautes"));
     }
 
+    // After a restart, a new project starts with the goals of a first launch: the previous project's combined goal, main
+    // basket and high panels, corner placement and goal side fills are not carried over.
+    [Fact]
+    public void RedemarrerRendLesButsDUnPremierLancement()
+    {
+        Action("ToggleBasketGaucheComb0 isOn true");
+        Action("click " + gauche);
+        Action("Global setRemplissageCotesButCoteBut 2");
+        Action("Global setRemplissageCotesBut 3");
+        Action("Global switchPanierBasketPrincipal false");
+        Action("Global switchGrillesHautesPrincipal false");
+        Action("Global switchGrilleAnglePalissade false");
+        Action("Global restartGame");
+        NouveauProjet();
+        Assert.False(Global.bCombineBresilienGauche);
+        Assert.True(Global.bAnglesDansPalissade);
+        Assert.True(Actif(gauche + "/modeleBut/panierBasketPrincipal"));
+        Assert.True(Actif(gauche + "/modeleBut/grillesHautes"));
+        Assert.Equal("remplissage2", Montre(gauche, "remplissageCoteGauche"));
+        Assert.Equal("remplissage2", Montre(droite, "remplissageCoteGauche"));
+    }
+
     [Fact]
     public void Persos3DSurLeButDroit()
     {

@@ -164,6 +164,10 @@ public class CouleursTests : Banc
         Assert.Equal(Global.sCouleursTerrain[0], NomRappel);
         Assert.Equal((true, false), (cercle.GetChild(0).gameObject.activeSelf, cercle.GetChild(1).gameObject.activeSelf));
         Assert.Equal((true, false), (marquage.GetChild(0).gameObject.activeSelf, marquage.GetChild(1).gameObject.activeSelf));
+        // a rebuilt end wall: its new goal shows the markings, not the goal the rebuild destroys
+        Action("ToggleArrondi isOn true");
+        marquage = Composant<fronton>("FrontonGauche").GetComponentInChildren<but>().transform.GetChild(0).GetChild(8);
+        Assert.Equal((true, false), (marquage.GetChild(0).gameObject.activeSelf, marquage.GetChild(1).gameObject.activeSelf));
         Action("ToggleCouleur5 isOn true");
         Assert.Equal((false, true), (cercle.GetChild(0).gameObject.activeSelf, cercle.GetChild(1).gameObject.activeSelf));
         Assert.Equal((false, true), (marquage.GetChild(0).gameObject.activeSelf, marquage.GetChild(1).gameObject.activeSelf));

@@ -132,6 +132,19 @@ public class CourTests : Banc
         Assert.Equal(new[] { "poteau1(Clone)", "butBresilien2m(Clone)", "poteau1(Clone)", "butBresilien2m(Clone)", "poteau1(Clone)" }, Enfants("PalissadeHaut"));
     }
 
+    // A line that leaves a 0.5 m gap between two posts (a 6.5 m wide court for the end wall; an 8 m fence with a 2 m
+    // Brazilian goal) is cleared, and nothing of it is built.
+    [Fact]
+    public void UnIntervalleDeDemiMetreVideLaLigne()
+    {
+        Action("Piste largeurTerrain 650");
+        Assert.DoesNotContain("Exception", Action("FrontonGauche majLigne"));
+        Assert.Empty(Enfants("FrontonGauche"));
+        Action("Piste longueurTerrain 800");
+        Assert.DoesNotContain("Exception", Action("TogglebbGauche2 isOn true"));
+        Assert.Empty(Enfants("PalissadeHaut"));
+    }
+
     [Fact]
     public void AnglesDansLaPalissadeOuLeFronton()
     {

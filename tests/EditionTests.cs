@@ -105,6 +105,22 @@ public class EditionTests : Banc
         Assert.False(Composant<Toggle>("TogglePoteauDouble").enabled);
     }
 
+    // The panels beside an end-wall post, read before and after it, are those next to it, not those at the line's ends.
+    [Fact]
+    public void PoteauDeFrontonLitLesGrillesQuiLeBordent()
+    {
+        NouveauProjet();
+        Action("Global changeGrilleEditable true");
+        foreach (string grille in new[] { "FrontonGauche/#3", "FrontonGauche/#11" })
+        {
+            Action("click " + grille + "/#0");
+            Action("Global changeHauteurGrille 3");
+        }
+        fronton mur = Composant<fronton>("FrontonGauche");
+        Assert.Equal(3, mur.getHauteurPrecNextGrille(Composant<poteau>("FrontonGauche/#2").indice, 1));
+        Assert.Equal(3, mur.getHauteurPrecNextGrille(Composant<poteau>("FrontonGauche/#12").indice, -1));
+    }
+
     [Fact]
     public void ModePareBallonUnClicBasculeLeFiletDuPoteau()
     {
