@@ -957,6 +957,7 @@ public class Global : MonoBehaviour
         bVolley = false;
         //bresilien
         bButBresilienGauche = bButBresilienDroite = false;
+        bCombineBresilienGauche = bCombineBresilienDroite = false;
         largeurButBresilienDroite = largeurButBresilienGauche = 100;
         //angle
         angleType = 2;

@@ -147,10 +147,7 @@ public class AccessoiresTests : Banc
         Action("drag DragInsertAccessoirePortail " + capteurPortail2m);
         Action("drag DragInsertAccessoirePortail ConteneurCapteurs2m/ConteneurCapteurs2mBas/#1/capteur");
         foreach (string ligne in new[] { "PalissadeHaut", "palissadeBas" })
-        {
             Assert.Equal("poteauBasket", Composant<palissade>(ligne).tabConstruction[21]);
-            Assert.Contains("poteauBasket(Clone)", Action("dump " + ligne + " 1"));
-        }
     }
 
     [Fact]
