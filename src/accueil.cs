@@ -25,10 +25,11 @@ public class accueil : MonoBehaviour
 
     /// <summary>
     /// The leading 1-7 keeps out a national 0 prefix. Nine digits always fit in an int, since the
-    /// largest is 799999999. Neither pattern is anchored, so it also matches inside longer text.
+    /// largest is 799999999. Both patterns match the whole entry; the 8-digit one also takes 9
+    /// digits, which testerTousChamps accepts under 32.
     /// </summary>
-    string phoneNumberRegex9 = @"([1-7][0-9]{8})";
-    string phoneNumberRegex8 = @"([1-7][0-9]{7})";
+    string phoneNumberRegex9 = @"^([1-7][0-9]{8})$";
+    string phoneNumberRegex8 = @"^([1-7][0-9]{7,8})$";
     string phoneNumberRegex;
     /// <summary>
     /// 0 means no number has been accepted yet.
@@ -240,7 +241,7 @@ public class accueil : MonoBehaviour
         else if (numInternational == "32")
         {
             international = numInternational;
-            // Prefix 32 switches to the 8-digit pattern. 33 and 41 use 9 digits.
+            // Prefix 32 switches to the 8-digit pattern, which also takes 9. 33 and 41 use 9 digits.
             phoneNumberRegex = phoneNumberRegex8;
             if (from == "info")
             {

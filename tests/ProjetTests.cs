@@ -134,6 +134,21 @@ public class ProjetTests : Banc
     }
 
     [Fact]
+    public void TelephoneTropLongOuAvecUneLettreRefuse()
+    {
+        Action("Accueil nouveauProjet");
+        Actions("InputTelephone text 612345678", "Accueil testerPhone 612345678");
+        foreach (string tel in new[] { "6123456789012", "612345678a" })
+        {
+            Assert.DoesNotContain("Exception", Action("InputTelephone text " + tel) + Action("Accueil testerPhone " + tel));
+            Assert.Equal(("612345678", 612345678), (Composant<InputField>("InputTelephone").text, accueil.telephone));
+        }
+        // under 32 a 9-digit number still passes, as testerTousChamps accepts it
+        Actions("Accueil testerInternationalTel 32", "InputTelephone text 471234567", "Accueil testerPhone 471234567");
+        Assert.Equal(471234567, accueil.telephone);
+    }
+
+    [Fact]
     public void CodePostalSelonPrefixe()
     {
         Action("Accueil nouveauProjet");
