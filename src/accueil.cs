@@ -36,8 +36,8 @@ public class accueil : MonoBehaviour
     /// </summary>
     public static int telephone = 0;
 
-    string CPRegex5 = @"([0-9]{5})";
-    string CPRegex4 = @"([0-9]{4})";
+    string CPRegex5 = @"^([0-9]{5})$";
+    string CPRegex4 = @"^([0-9]{4})$";
     /// <summary>
     /// "0" means no postal code has been accepted yet. It is kept as a string so leading zeros
     /// survive.
@@ -157,7 +157,7 @@ public class accueil : MonoBehaviour
         // Only the first character is checked. Later zeros are kept.
         if (tel.Length < 2 && tel.Length > 0)
         {
-            if (int.Parse(tel) == 0)
+            if (tel == "0")
             {
                 imputTel.text = "";
             }
@@ -210,7 +210,7 @@ public class accueil : MonoBehaviour
     public void testerInternationalTel(string numInternational)
     {
         testerInternational(numInternational, "info");
-        // This runs after testerInternational, so it overrides the focus set there.
+        // testerInternational has already selected this field.
         inputTelephone.Select();
     }
 
@@ -263,11 +263,11 @@ public class accueil : MonoBehaviour
         }
         if (from == "info")
         {
-            imputRappelTel.Select();
+            inputTelephone.Select();
         }
         else
         {
-            inputTelephone.Select();
+            imputRappelTel.Select();
         }
         testerTousChamps();
     }
@@ -276,7 +276,7 @@ public class accueil : MonoBehaviour
     {
         //tester le CP
         Debug.Log("tester CP");
-        // A 5-digit code also satisfies the 4-digit pattern, so match5 is checked first.
+        // Each pattern matches the whole entry: 5 digits, or 4 digits outside 33.
         Match match5 = Regex.Match(cp, CPRegex5);
         Match match4 = Regex.Match(cp, CPRegex4);
 
