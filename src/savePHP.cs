@@ -1936,8 +1936,9 @@ public class savePHP : MonoBehaviour
         paneauMercidePatienter.SetActive(false);
         Debug.Log(urlEnvoyee);
         Debug.Log(www.text);
-        // Any reply containing ERROR shows the error panel. Every other reply counts as success.
-        if (www.text.Contains("ERROR"))
+        // A failed request, or any reply containing ERROR, shows the error panel. Every other reply
+        // counts as success.
+        if (!string.IsNullOrEmpty(www.error) || www.text.Contains("ERROR"))
         {
             panelMailERROR.SetActive(true);
         }

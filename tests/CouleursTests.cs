@@ -265,6 +265,19 @@ public class CouleursTests : Banc
         Assert.False(Hote.Trouver("PanelMailERROR").activeSelf);
     }
 
+    [Fact]
+    public void EmailSansReponseDuServeurMontreLErreur()
+    {
+        Action("Screenshot takeScreenshot");
+        Action("InputEmail text dupont@example.fr");
+        serveur.Arreter();
+        Action("ScriptPHP sendEmail");
+
+        Assert.True(Hote.Trouver("PanelMailERROR").activeSelf);
+        Assert.False(Hote.Trouver("PanelMailOK").activeSelf);
+        Assert.False(Hote.Trouver("PaneauMercidePatienter").activeSelf);
+    }
+
     string Poster(string page, params (string, string)[] champs) =>
         new HttpClient().PostAsync(serveur.adresse + page, new FormUrlEncodedContent(champs.Select(c => new KeyValuePair<string, string>(c.Item1, c.Item2))))
             .Result.Content.ReadAsStringAsync().Result;
