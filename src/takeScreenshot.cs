@@ -145,6 +145,15 @@ public class takeScreenshot : MonoBehaviour
         conteneurAlerte.blocksRaycasts = false;
         panneauWait.SetActive(false);
         scriptScreenshot.screen();
+        // Without an uploaded image there is nothing to e-mail: the prompt that screen() opened
+        // closes again.
+        if (wscreen.error != null && wscreen.error != "")
+        {
+            scriptScreenshot.AlerteScreenWebPlayer.SetActive(false);
+            scriptScreenshot.PanneauAlertes.alpha = 0;
+            scriptScreenshot.PanneauAlertes.interactable = false;
+            scriptScreenshot.PanneauAlertes.blocksRaycasts = false;
+        }
     }
 
     private void enregistreImage(byte[] bytes,string filename)

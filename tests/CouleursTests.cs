@@ -219,16 +219,18 @@ public class CouleursTests : Banc
     }
 
     [Fact]
-    public void UnEnvoiEchoueRendQuandMemeLInterfaceSansAdresse()
+    public void UnEnvoiEchoueRendLInterfaceSansProposerLEmail()
     {
         string avant = savePHP.lastScreenshotURL;
-        Action("CameraMain screenShotURL http://127.0.0.1:1/upload_file.php");
+        serveur.Arreter();
         Action("Screenshot takeScreenshot");
 
         Assert.Equal(avant, savePHP.lastScreenshotURL);
         Assert.False(Hote.Trouver("PanneauWait").activeSelf);
         Assert.All(canvas, c => Assert.True(Hote.Trouver(c).activeSelf));
-        Assert.True(Hote.Trouver("AlerteScreenWebPlayer").activeInHierarchy);
+        Assert.False(Hote.Trouver("AlerteScreenWebPlayer").activeSelf);
+        Assert.Equal(0, Composant<CanvasGroup>("PanelAlertes").alpha);
+        Assert.False(Composant<CanvasGroup>("PanelAlertes").blocksRaycasts);
     }
 
     [Fact]
