@@ -99,6 +99,7 @@ public class takeScreenshot : MonoBehaviour
             RenderTexture.active = null; 
             Destroy(rt);
             byte[] bytes = screenShot.EncodeToPNG();
+            Destroy(screenShot);
             string filename = ScreenShotName(resWidth, resHeight);
             if (Global.bAdmin)
             {
