@@ -1123,8 +1123,8 @@ public class savePHP : MonoBehaviour
         Debug.Log(www.text);
 
         // The reply is 13 "/-/"-separated fields in the order used by savePiste. Integers are
-        // centimetres and booleans are 0 or 1.
-        if (www.text != "FAIL")
+        // centimetres and booleans are 0 or 1. A failed request is handled as a FAIL.
+        if (string.IsNullOrEmpty(www.error) && www.text != "FAIL")
         {
             string[] split = Regex.Split(www.text, "/-/");
             piste.longueurPF = int.Parse(split[0]);
@@ -1223,8 +1223,8 @@ public class savePHP : MonoBehaviour
         Debug.Log(www.text);
 
         // The reply is "ville/-/CP/-/telephone/-/nom/-/societe/-/nb_variantes". Any reply other
-        // than FAIL is parsed by position.
-        if (www.text != "FAIL")
+        // than FAIL, from a request that did not fail, is parsed by position.
+        if (string.IsNullOrEmpty(www.error) && www.text != "FAIL")
         {
             string[] split = Regex.Split(www.text, "/-/");
             accueil.ville = split[0];
