@@ -521,7 +521,7 @@ public class savePHP : MonoBehaviour
         form = new WWWForm();
         form.AddField("id_parent", accueil.id_parent);
         form.AddField("nomU", accueil.nomU);
-        form.AddField("telephone", accueil.telephone);
+        form.AddField("telephone", accueil.international + accueil.telephone.ToString());
         form.AddField("CP", accueil.CodePostal);
         form.AddField("ville", accueil.ville);
 
