@@ -276,8 +276,8 @@ public class majUIcouleurs : MonoBehaviour
     /// </summary>
     public void changeCouleurAction(int indiceCouleur, bool bGalva = false)
     {
-        // Kept only if objTemp matches no case; the reminder then shows this colour with an empty
-        // name.
+        // Replaced in every case below; any part other than 2 to 7 takes the terrain colour, as
+        // selectionnerObjet shows the terrain palette for it.
         Color tobeAssigned = Global.couleursRaquette[0];
         string texteCouleurSelec = "";
         int objTemp = objetSelec;
@@ -297,6 +297,7 @@ public class majUIcouleurs : MonoBehaviour
                 frontonGauche.majLignesTerrain();
                 break;
             case 1:
+            default:
                 tobeAssigned = Global.couleursTerrain[indiceCouleur];
                 texteCouleurSelec = Global.sCouleursTerrain[indiceCouleur];
                 indiceCouleurTerrain = indiceCouleur;
