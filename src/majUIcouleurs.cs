@@ -87,6 +87,7 @@ public class majUIcouleurs : MonoBehaviour
         matEntretoises.color = temp;
         materiauTerrain.color = Global.couleursTerrain[4];
         materiauPiste.color = Global.couleursPiste[0];
+        materiauPiste.mainTexture = Global.texturePiste[0];
         materiauRaquette.color = Global.couleursRaquette[4];
     }
 
