@@ -25,18 +25,19 @@ public class accueil : MonoBehaviour
 
     /// <summary>
     /// The leading 1-7 keeps out a national 0 prefix. Nine digits always fit in an int, since the
-    /// largest is 799999999. Neither pattern is anchored, so it also matches inside longer text.
+    /// largest is 799999999. Both patterns match the whole entry; the 8-digit one also takes 9
+    /// digits, which testerTousChamps accepts under 32.
     /// </summary>
-    string phoneNumberRegex9 = @"([1-7][0-9]{8})";
-    string phoneNumberRegex8 = @"([1-7][0-9]{7})";
+    string phoneNumberRegex9 = @"^([1-7][0-9]{8})$";
+    string phoneNumberRegex8 = @"^([1-7][0-9]{7,8})$";
     string phoneNumberRegex;
     /// <summary>
     /// 0 means no number has been accepted yet.
     /// </summary>
     public static int telephone = 0;
 
-    string CPRegex5 = @"([0-9]{5})";
-    string CPRegex4 = @"([0-9]{4})";
+    string CPRegex5 = @"^([0-9]{5})$";
+    string CPRegex4 = @"^([0-9]{4})$";
     /// <summary>
     /// "0" means no postal code has been accepted yet. It is kept as a string so leading zeros
     /// survive.
@@ -156,7 +157,7 @@ public class accueil : MonoBehaviour
         // Only the first character is checked. Later zeros are kept.
         if (tel.Length < 2 && tel.Length > 0)
         {
-            if (int.Parse(tel) == 0)
+            if (tel == "0")
             {
                 imputTel.text = "";
             }
@@ -209,7 +210,7 @@ public class accueil : MonoBehaviour
     public void testerInternationalTel(string numInternational)
     {
         testerInternational(numInternational, "info");
-        // This runs after testerInternational, so it overrides the focus set there.
+        // testerInternational has already selected this field.
         inputTelephone.Select();
     }
 
@@ -240,7 +241,7 @@ public class accueil : MonoBehaviour
         else if (numInternational == "32")
         {
             international = numInternational;
-            // Prefix 32 switches to the 8-digit pattern. 33 and 41 use 9 digits.
+            // Prefix 32 switches to the 8-digit pattern, which also takes 9. 33 and 41 use 9 digits.
             phoneNumberRegex = phoneNumberRegex8;
             if (from == "info")
             {
@@ -262,11 +263,11 @@ public class accueil : MonoBehaviour
         }
         if (from == "info")
         {
-            imputRappelTel.Select();
+            inputTelephone.Select();
         }
         else
         {
-            inputTelephone.Select();
+            imputRappelTel.Select();
         }
         testerTousChamps();
     }
@@ -275,7 +276,7 @@ public class accueil : MonoBehaviour
     {
         //tester le CP
         Debug.Log("tester CP");
-        // A 5-digit code also satisfies the 4-digit pattern, so match5 is checked first.
+        // Each pattern matches the whole entry: 5 digits, or 4 digits outside 33.
         Match match5 = Regex.Match(cp, CPRegex5);
         Match match4 = Regex.Match(cp, CPRegex4);
 

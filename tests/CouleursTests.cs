@@ -223,16 +223,18 @@ public class CouleursTests : Banc
     }
 
     [Fact]
-    public void UnEnvoiEchoueRendQuandMemeLInterfaceSansAdresse()
+    public void UnEnvoiEchoueRendLInterfaceSansProposerLEmail()
     {
         string avant = savePHP.lastScreenshotURL;
-        Action("CameraMain screenShotURL http://127.0.0.1:1/upload_file.php");
+        serveur.Arreter();
         Action("Screenshot takeScreenshot");
 
         Assert.Equal(avant, savePHP.lastScreenshotURL);
         Assert.False(Hote.Trouver("PanneauWait").activeSelf);
         Assert.All(canvas, c => Assert.True(Hote.Trouver(c).activeSelf));
-        Assert.True(Hote.Trouver("AlerteScreenWebPlayer").activeInHierarchy);
+        Assert.False(Hote.Trouver("AlerteScreenWebPlayer").activeSelf);
+        Assert.Equal(0, Composant<CanvasGroup>("PanelAlertes").alpha);
+        Assert.False(Composant<CanvasGroup>("PanelAlertes").blocksRaycasts);
     }
 
     [Fact]
@@ -267,6 +269,19 @@ public class CouleursTests : Banc
         Assert.True(Hote.Trouver("PanelMailOK").activeSelf);
         Assert.False(Hote.Trouver("PaneauMercidePatienter").activeSelf);
         Assert.False(Hote.Trouver("PanelMailERROR").activeSelf);
+    }
+
+    [Fact]
+    public void EmailSansReponseDuServeurMontreLErreur()
+    {
+        Action("Screenshot takeScreenshot");
+        Action("InputEmail text dupont@example.fr");
+        serveur.Arreter();
+        Action("ScriptPHP sendEmail");
+
+        Assert.True(Hote.Trouver("PanelMailERROR").activeSelf);
+        Assert.False(Hote.Trouver("PanelMailOK").activeSelf);
+        Assert.False(Hote.Trouver("PaneauMercidePatienter").activeSelf);
     }
 
     string Poster(string page, params (string, string)[] champs) =>
