@@ -256,7 +256,7 @@ public class ProjetTests : Banc
         CreerProjet();
         Action("ScriptPHP sauvegardeProjet");
         int idBase = accueil.id_projet;
-        Actions("Piste largeurCouloirs 90", "ScriptPHP sauvegardeProjet");
+        Actions("Piste largeurCouloirs 90", "ToggleBasketGaucheComb0 isOn true", "ScriptPHP sauvegardeProjet");
         int idVariante = accueil.id_projet;
 
         Action("DropVariantes value 0");
@@ -270,8 +270,13 @@ public class ProjetTests : Banc
         Action("DropVariantes value 1");
         Assert.Equal(idVariante, accueil.id_projet);
         Assert.Equal(90, Composant<piste>("Piste").largeurCouloirs);
+        Assert.Contains(Hote.Trouver("PalissadeHaut").transform.Cast<Transform>(), t => t.name == "butBresilien1m20(Clone)");
         Assert.Equal(1f, Composant<CanvasGroup>("CanvaFooter").alpha);
         Assert.True(Composant<Button>("BtnSauvegarder").interactable);
+
+        // a variant saved without the combined goal, opened after the one with it, doesn't show it
+        Actions("ToggleBasketGauche0 isOn true", "ScriptPHP sauvegardeProjet", "DropVariantes value 1", "DropVariantes value 2");
+        Assert.DoesNotContain(Hote.Trouver("PalissadeHaut").transform.Cast<Transform>(), t => t.name.StartsWith("butBresilien"));
     }
 
     [Fact]
