@@ -226,7 +226,7 @@ public class CouleursTests : Banc
     public void UnEnvoiEchoueRendLInterfaceSansProposerLEmail()
     {
         string avant = savePHP.lastScreenshotURL;
-        serveur.Arreter();
+        Action("CameraMain screenShotURL " + SansServeur + "upload_file.php");
         Action("Screenshot takeScreenshot");
 
         Assert.Equal(avant, savePHP.lastScreenshotURL);
@@ -276,13 +276,16 @@ public class CouleursTests : Banc
     {
         Action("Screenshot takeScreenshot");
         Action("InputEmail text dupont@example.fr");
-        serveur.Arreter();
+        Action("ScriptPHP url " + SansServeur);
         Action("ScriptPHP sendEmail");
 
         Assert.True(Hote.Trouver("PanelMailERROR").activeSelf);
         Assert.False(Hote.Trouver("PanelMailOK").activeSelf);
         Assert.False(Hote.Trouver("PaneauMercidePatienter").activeSelf);
     }
+
+    // No server can listen on port 0; a stopped server's port is free for any other process to take.
+    const string SansServeur = "http://127.0.0.1:0/";
 
     string Poster(string page, params (string, string)[] champs) =>
         new HttpClient().PostAsync(serveur.adresse + page, new FormUrlEncodedContent(champs.Select(c => new KeyValuePair<string, string>(c.Item1, c.Item2))))
