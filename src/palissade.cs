@@ -85,7 +85,7 @@ public class palissade : MonoBehaviour
 
         // The line side is decided by the object name. Its drop-target containers are the child at
         // the opposite index to the upper line's in each shared parent.
-        if (gameObject.name.Contains("Bas"))  // Ã©lÃ©ments de la palissade du bas
+        if (gameObject.name.Contains("Bas"))  // éléments de la palissade du bas
         {
             ligneActu = 1;
             conteneurCapteurs1mPalissade = ConteneurCapteurs1m.transform.GetChild(0).gameObject;
@@ -94,7 +94,7 @@ public class palissade : MonoBehaviour
             ConteneurCapteursAssisDeboutPalissade = ConteneurCapteursAssisDebout.transform.GetChild(1).gameObject;
             ConteneurCapteursPoubellePalissade = ConteneurCapteursPoubelle.transform.GetChild(1).gameObject;
         }
-        else   // Ã©lÃ©ments de la palissade du haut
+        else   // éléments de la palissade du haut
         {
             conteneurCapteurs1mPalissade = ConteneurCapteurs1m.transform.GetChild(1).gameObject;
             conteneurCapteurs2mPalissade = ConteneurCapteurs2m.transform.GetChild(1).gameObject;
@@ -106,7 +106,7 @@ public class palissade : MonoBehaviour
 
 
 
-    public void majLigne()  // mise Ã  jour des valeurs de la ligne en fonction de la longueur du terrain
+    public void majLigne()  // mise à jour des valeurs de la ligne en fonction de la longueur du terrain
     {
 
 
@@ -245,7 +245,7 @@ public class palissade : MonoBehaviour
 
     }
 
-    void creerTableaux(string[] tabAccessoireInter) // crÃ©ation de la ligne
+    void creerTableaux(string[] tabAccessoireInter) // création de la ligne
     {
 
 
@@ -312,7 +312,7 @@ public class palissade : MonoBehaviour
         }
     }
 
-    void setPoteauVolley(bool bActiver) // permet de gÃ©rer l'implementation du terrain volleyball
+    void setPoteauVolley(bool bActiver) // permet de gérer l'implementation du terrain volleyball
     {
         Global.bVolley = bActiver;
         if (bActiver)
@@ -330,7 +330,7 @@ public class palissade : MonoBehaviour
         }
     }
 
-    void setPoteauBasket(int gaucheDroite, bool bActiver)  // permet de gÃ©rer l'implementation du terrain basket
+    void setPoteauBasket(int gaucheDroite, bool bActiver)  // permet de gérer l'implementation du terrain basket
     {
         int indiceCase = case25;
         bool bButBresilienActif = false;
@@ -569,7 +569,7 @@ public class palissade : MonoBehaviour
 
     }
 
-    void setCasesAngles()    // les angles intervertissent les poteaux et les intervalles Ã  l'endroit adequat (mis Ã  jour)
+    void setCasesAngles()    // les angles intervertissent les poteaux et les intervalles à l'endroit adequat (mis à jour)
     {
         // Values above 3 fall back to square corners.
         if (Global.angleType > 3)
@@ -620,7 +620,7 @@ public class palissade : MonoBehaviour
 
 
                 break;
-            case 1:      // grille arrondie (de 45Â°)
+            case 1:      // grille arrondie (de 45°)
                 cestQuoiLangle = "grilleAngleRond";
                 if (ligneActu == 1)
                 {
@@ -969,7 +969,7 @@ public class palissade : MonoBehaviour
                     grilleScript.majPareFilet();
 
                     
-                    if (Global.typeGrille != 0)             // remplacement du matÃ©riau des grilles si c'est une grille soudÃ©e
+                    if (Global.typeGrille != 0)             // remplacement du matériau des grilles si c'est une grille soudée
                     {
                         grilleScript.changeMesh(-1);
                     }
@@ -1020,12 +1020,12 @@ public class palissade : MonoBehaviour
 
                     grilleScript.paliFrontonObjet = gameObject;
 
-                    if (Global.typeGrille != 0)      // remplacement du matÃ©riau des grilles si c'est une grille soudÃ©e
+                    if (Global.typeGrille != 0)      // remplacement du matériau des grilles si c'est une grille soudée
                     {
                         grilleScript.changeMesh(-1);
                     }
 
-                    // constitution de la valeur  de poteauAccessoire pour savoir si un poteau est sur le cÃ´tÃ© (utilisation plus tard)
+                    // constitution de la valeur  de poteauAccessoire pour savoir si un poteau est sur le côté (utilisation plus tard)
                     grilleScript.majPareFilet();
                     int hauteur = Global.hauteurCadresDefaut0;
                     if (ligneActu == 1)
@@ -1331,7 +1331,7 @@ public class palissade : MonoBehaviour
 
 
 
-                                derniereGrille = laGrille;    // mise Ã  jour du dernier fronton
+                                derniereGrille = laGrille;    // mise à jour du dernier fronton
                             }
                         }
 
@@ -1649,7 +1649,7 @@ public class palissade : MonoBehaviour
     /// <summary>
     /// Returns true when the toggle is off, and false when it is on.
     /// </summary>
-    bool isButBrAffiche(Toggle toggleTest)   // si le toggle csh = 0 (vrai : en cas peut Ãªtre de problÃ¨me -ici seul probleme serait global.hauteurpanier defaut), bdroit : le retour est faux
+    bool isButBrAffiche(Toggle toggleTest)   // si le toggle csh = 0 (vrai : en cas peut être de problème -ici seul probleme serait global.hauteurpanier defaut), bdroit : le retour est faux
     {
 
         if (!toggleTest.isOn)
@@ -1914,7 +1914,7 @@ public class palissade : MonoBehaviour
             setTabObjetsBase(i, tabAccessoires1m, 1);
             setTabObjetsBase(i, tabAccessoires2m, 2);
             setTabObjetsBase(i, tabAccessoires3m, 3);
-        }          // Ã©tape de transfert de donnÃ©es
+        }          // étape de transfert de données
 
 
         if (bReconstruitLigne)
@@ -2849,7 +2849,7 @@ public class palissade : MonoBehaviour
         int changementPos = 0;
         int indiceGrille = indice;
         int indicePoteau = indice;
-        int indicePoteauAcc = indice;   // pour d√©finir quel poteau supprimer dans le cas d'une grille Ã  supprimer
+        int indicePoteauAcc = indice;   // pour définir quel poteau supprimer dans le cas d'une grille à supprimer
 
 
 
