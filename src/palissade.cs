@@ -1198,8 +1198,7 @@ public class palissade : MonoBehaviour
                 }
                 else
                 {
-                    float correctifPiedPoteau2 = correctifPiedPoteau;
-                    posObjets += correctifPiedPoteau2;
+                    posObjets += correctifPiedPoteau;
                     // Building stops once the running length passes the rounded length plus 50 cm,
                     // so any later cases are not created.
                     if (posObjets > (longueurArrondie + 50) / 100f)
