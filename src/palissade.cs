@@ -477,11 +477,11 @@ public class palissade : MonoBehaviour
         }
 
 
-        int caseGrille = case75 - 1;
+        int premierIndice = case75 - 1;
         int dernierIndice = case75 + 2;
         if (Global.largeurButBresilienDroite == 200)
         {
-            caseGrille = case75 - 1 - 2;
+            premierIndice = case75 - 1 - 2;
             dernierIndice = case75 + 2 + 2;
         }
 
@@ -527,23 +527,23 @@ public class palissade : MonoBehaviour
 
         if (Global.bButBresilienDroite)
         {
-            for (int i = caseGrille; i < dernierIndice; i++)
+            for (int i = premierIndice; i < dernierIndice; i++)
             {
 
                 tabConstruction[i] = tabBase[case75];
                 tabObjetsBase[i] = tabBase[case75];
             }
-            tabConstruction[caseGrille - 1] = "poteau1";
+            tabConstruction[premierIndice - 1] = "poteau1";
             tabConstruction[dernierIndice] = "poteau1";
 
-            tabObjetsBase[caseGrille - 1] = "poteau1";
+            tabObjetsBase[premierIndice - 1] = "poteau1";
             tabObjetsBase[dernierIndice] = "poteau1";
         }
         else
         {
             if (tabBase[case75].Contains("butBresilien"))
             {
-                for (int i = caseGrille; i < (dernierIndice) - 1; i++)
+                for (int i = premierIndice; i < (dernierIndice) - 1; i++)
                 {
                     tabConstruction[i] = null;
                     tabObjetsBase[i] = null;
@@ -778,7 +778,7 @@ public class palissade : MonoBehaviour
     {
         string caseAvant = "";
         posObjets = 0f;
-        int dernierPoteau = 0;
+        int profondeurButMax = 0;
 
         bool bSetFirstGrille = false;
         grille laGrille = null;
@@ -1092,8 +1092,8 @@ public class palissade : MonoBehaviour
                     }
 
 
-                    // dernierPoteau keeps the deepest goal depth seen along this line.
-                    dernierPoteau = Mathf.Max(Mathf.FloorToInt(int.Parse(Global.profondeurObjets[tabConstruction[i]].ToString())), dernierPoteau);
+                    // profondeurButMax keeps the deepest goal depth seen along this line.
+                    profondeurButMax = Mathf.Max(Mathf.FloorToInt(int.Parse(Global.profondeurObjets[tabConstruction[i]].ToString())), profondeurButMax);
 
 
                 }
@@ -1140,7 +1140,7 @@ public class palissade : MonoBehaviour
                         objet.transform.GetChild(0).transform.localPosition = posButBr;
                     }
 
-                    dernierPoteau = Mathf.Max(Mathf.FloorToInt(int.Parse(Global.profondeurObjets[tabConstruction[i]].ToString())), dernierPoteau);
+                    profondeurButMax = Mathf.Max(Mathf.FloorToInt(int.Parse(Global.profondeurObjets[tabConstruction[i]].ToString())), profondeurButMax);
 
                 }
                 else if (tabConstruction[i].Contains("Angle"))    // rotation des angles
@@ -2489,20 +2489,20 @@ public class palissade : MonoBehaviour
 
 
         int iTemp = 0;
-        int nbTorel = 1;
+        int nbGrillesATrouver = 1;
         bool bGrille1 = false;
         bool bGrille2 = false;
 
         Vector3 posGrille = new Vector3(0, 0, 0);
-        Vector3 posPoteau = new Vector3(0, 0, 0);
+        Vector3 posGrille2 = new Vector3(0, 0, 0);
         
         GameObject objetGrille = null;
-        GameObject objetPoteau = null;
+        GameObject objetGrille2 = null;
 
-        // nbTorel is the number of panels that have to be found before anything is destroyed: two
+        // nbGrillesATrouver is the number of panels that have to be found before anything is destroyed: two
         // for a 3 m accessory that spans two panels, one otherwise.
         if(indice2eGrille != -1){
-            nbTorel = 2;
+            nbGrillesATrouver = 2;
        }
 
 
@@ -2538,16 +2538,16 @@ public class palissade : MonoBehaviour
                         }
                     }
 
-                    if (iTemp < nbTorel)
+                    if (iTemp < nbGrillesATrouver)
                     {
                         objetGrille = laGrille.transform.parent.gameObject;
                     }
                     else
                     {
                         Destroy(laGrille.transform.parent.gameObject);
-                        if (objetPoteau != null)
+                        if (objetGrille2 != null)
                         {
-                            Destroy(objetPoteau);
+                            Destroy(objetGrille2);
                             // The post between the two removed panels is the one just below the
                             // higher of the two indices.
                             int indicePot = Mathf.Max(indice, indice2eGrille)-1;
@@ -2565,13 +2565,13 @@ public class palissade : MonoBehaviour
 
                 if (!bGrille2)
                 {
-                    posPoteau = laGrille.transform.parent.position;
+                    posGrille2 = laGrille.transform.parent.position;
                     iTemp += 1;
                     bGrille2 = true;
 
-                    if (iTemp < nbTorel)
+                    if (iTemp < nbGrillesATrouver)
                     {
-                        objetPoteau = laGrille.transform.parent.gameObject;
+                        objetGrille2 = laGrille.transform.parent.gameObject;
                     }
                     else
                     {
@@ -2598,11 +2598,11 @@ public class palissade : MonoBehaviour
     void supprimerPoteauAccessoire3m(int indice)
     {
 
-        foreach (poteau laGrille in gameObject.GetComponentsInChildren<poteau>())
+        foreach (poteau lePoteau in gameObject.GetComponentsInChildren<poteau>())
         {
-            if (laGrille.indice == indice)
+            if (lePoteau.indice == indice)
             {
-                Destroy(laGrille.gameObject);
+                Destroy(lePoteau.gameObject);
                 return;
 
             }
