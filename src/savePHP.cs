@@ -372,18 +372,18 @@ public class savePHP : MonoBehaviour
         form.AddField("id_projet", accueil.id_projet);
 
         jPoteaux.Clear();
-        foreach (poteau grilleGribouillee in (poteau[])FindObjectsOfType(typeof(poteau)))
+        foreach (poteau poteauGribouille in (poteau[])FindObjectsOfType(typeof(poteau)))
         {
-            if (grilleGribouillee.bPersonnalise)
+            if (poteauGribouille.bPersonnalise)
             {
 
                 JSONObject array = new JSONObject(JSONObject.Type.ARRAY);
                 jPoteaux.Add(array);
-                array.AddField("palissadeFronton", grilleGribouillee.palissadeFronton);
-                array.AddField("bDouble", boolToInt(grilleGribouillee.bDouble));
-                array.AddField("taille", grilleGribouillee.taille);
-                array.AddField("indice", grilleGribouillee.indice);
-                array.AddField("bPareBallon", grilleGribouillee.bPareBallon);
+                array.AddField("palissadeFronton", poteauGribouille.palissadeFronton);
+                array.AddField("bDouble", boolToInt(poteauGribouille.bDouble));
+                array.AddField("taille", poteauGribouille.taille);
+                array.AddField("indice", poteauGribouille.indice);
+                array.AddField("bPareBallon", poteauGribouille.bPareBallon);
             }
         }
 
@@ -540,26 +540,26 @@ public class savePHP : MonoBehaviour
         {
             if (pal.tabAccessoiresConstruction[i] != null && pal.tabAccessoiresConstruction[i] != "" && pal.tabAccessoiresConstruction[i].Contains("accessoire"))
             {
-                int j1 = 0;
+                int codePalissade = 0;
                 if (pal == palissadeBas)
                 {
-                    j1 = 1;
+                    codePalissade = 1;
                 }
 
-                int taillePoteau = int.Parse(Global.tailleObjets[pal.tabAccessoiresConstruction[i]].ToString());
+                int tailleAccessoire = int.Parse(Global.tailleObjets[pal.tabAccessoiresConstruction[i]].ToString());
                 // The object size decides how many slots the accessory covers and which slot is
                 // saved as its position. Size 100 covers 4 slots and saves the slot after the
                 // start. Size 200 covers 8 slots and saves start + 3. Size 300 covers 12 slots and
                 // saves start + 5. Example: a size-200 accessory found at slot 4 is saved at
                 // position 7, and the scan resumes at slot 12.
-                switch (taillePoteau)
+                switch (tailleAccessoire)
                 {
                     case 100:
                         JSONObject array = new JSONObject(JSONObject.Type.ARRAY);
                         j.Add(array);
                         array.AddField("nom", pal.tabAccessoiresConstruction[i]);
                         array.AddField("position", i + 1);
-                        array.AddField("palissade", j1);
+                        array.AddField("palissade", codePalissade);
                         // Together with the loop's i++, this skips the 4 slots the accessory
                         // occupies, so it is recorded only once.
                         i += 3;
@@ -571,7 +571,7 @@ public class savePHP : MonoBehaviour
                         j.Add(arrayBis);
                         arrayBis.AddField("nom", pal.tabAccessoiresConstruction[i]);
                         arrayBis.AddField("position", i + 3);
-                        arrayBis.AddField("palissade", j1);
+                        arrayBis.AddField("palissade", codePalissade);
                         i += 7;
                         break;
 
@@ -581,7 +581,7 @@ public class savePHP : MonoBehaviour
                         j.Add(arrayBiter);
                         arrayBiter.AddField("nom", pal.tabAccessoiresConstruction[i]);
                         arrayBiter.AddField("position", i + 5);
-                        arrayBiter.AddField("palissade", j1);
+                        arrayBiter.AddField("palissade", codePalissade);
                         i += 11;
                         break;
                     // Any other size is not recorded.
@@ -596,20 +596,20 @@ public class savePHP : MonoBehaviour
         {
             if (pal.tabAccessoiresAssisDebout[i2] != null && pal.tabAccessoiresAssisDebout[i2] != "" && pal.tabAccessoiresAssisDebout[i2].Contains("accessoire"))
             {
-                int j1 = 0;
+                int codePalissade = 0;
                 if (pal == palissadeBas)
                 {
-                    j1 = 1;
+                    codePalissade = 1;
                 }
 
                 // This lookup still needs a tailleObjets entry for the name, or it throws, even
                 // though the value is not used.
-                int taillePoteau = int.Parse(Global.tailleObjets[pal.tabAccessoiresAssisDebout[i2]].ToString());
+                int tailleAccessoire = int.Parse(Global.tailleObjets[pal.tabAccessoiresAssisDebout[i2]].ToString());
                 JSONObject array = new JSONObject(JSONObject.Type.ARRAY);
                 j.Add(array);
                 array.AddField("nom", pal.tabAccessoiresAssisDebout[i2]);
                 array.AddField("position", i2);
-                array.AddField("palissade", j1);
+                array.AddField("palissade", codePalissade);
             }
         }
 
@@ -627,18 +627,18 @@ public class savePHP : MonoBehaviour
         {
             if (pal.tabAccessoiresVelo[i] != null && pal.tabAccessoiresVelo[i] != "" && pal.tabAccessoiresVelo[i].Contains("accessoire"))
             {
-                int j1 = 2;
+                int codePalissade = 2;
                 if (pal == frontonDroite)
                 {
-                    j1 = 3;
+                    codePalissade = 3;
                 }
 
-                int taillePoteau = int.Parse(Global.tailleObjets[pal.tabAccessoiresVelo[i]].ToString());
+                int tailleAccessoire = int.Parse(Global.tailleObjets[pal.tabAccessoiresVelo[i]].ToString());
                 JSONObject array = new JSONObject(JSONObject.Type.ARRAY);
                 j.Add(array);
                 array.AddField("nom", pal.tabAccessoiresVelo[i]);
                 array.AddField("position", i);
-                array.AddField("palissade", j1);
+                array.AddField("palissade", codePalissade);
             }
         }
         return j;
@@ -802,8 +802,8 @@ public class savePHP : MonoBehaviour
 
             for (int i2 = 1; i2 < tailleTab; i2++)
             {
-                string[] splitEfface = Regex.Split(split[i2], "---");
-                if (splitEfface != null && splitEfface.Length > 1)
+                string[] splitVariante = Regex.Split(split[i2], "---");
+                if (splitVariante != null && splitVariante.Length > 1)
                 {
                     // The parent goes first in both lists, so index 0 always means the base
                     // version and the indices of both lists stay aligned with the dropdown
@@ -813,8 +813,8 @@ public class savePHP : MonoBehaviour
                         accueil.tabIdVariantes.Add(accueil.id_parent);
                         accueil.tabDatesVariantes.Add("");
                     }
-                    accueil.tabIdVariantes.Add(int.Parse(splitEfface[0]));
-                    accueil.tabDatesVariantes.Add(splitEfface[1]);
+                    accueil.tabIdVariantes.Add(int.Parse(splitVariante[0]));
+                    accueil.tabDatesVariantes.Add(splitVariante[1]);
                 }
             }
 
