@@ -424,8 +424,7 @@ public class savePHP : MonoBehaviour
             urlEnvoyee = url + "saveAccessoires.php";
             form = new WWWForm();
             form.AddField("id_projet", accueil.id_projet);
-            string wwwFormSQL = j.Print(false);
-            form.AddField("Acc", wwwFormSQL);
+            form.AddField("Acc", j.Print(false));
             StartCoroutine(PostData());
         }
 
