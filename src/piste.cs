@@ -155,7 +155,7 @@ public class piste : MonoBehaviour
                 string SInom1 = "pisteHAUT" + i.ToString();
                 // Positions are divided by 100 when placed in the scene, while the platform scale
                 // in Update divides by 1000.
-                pistei = Instantiate(PisteHAUT, new Vector3(0f, 0.0f, (float)positionZ / 100), Quaternion.Euler(0f, 0f, 0f));
+                pistei = Instantiate(PisteHAUT, new Vector3(0f, 0.0f, positionZ / 100), Quaternion.Euler(0f, 0f, 0f));
                 // Copies of an inactive template come out inactive, so each copy has to be
                 // switched on.
                 pistei.gameObject.SetActive(true);
@@ -174,7 +174,7 @@ public class piste : MonoBehaviour
 
                 /*Bas de la piste*/
                 SInom1 = "pisteBAS" + i.ToString();
-                pistei = Instantiate(PisteBAS, new Vector3(0.0f, 0f, -(float)positionZ / 100), Quaternion.Euler(0f, 0, 0));
+                pistei = Instantiate(PisteBAS, new Vector3(0.0f, 0f, -positionZ / 100), Quaternion.Euler(0f, 0, 0));
                 pistei.gameObject.SetActive(true);
                 pistei.gameObject.name = SInom1;
                 pistei.transform.parent = ConteneurPiste.transform;
@@ -195,7 +195,7 @@ public class piste : MonoBehaviour
                 /*Piste Nord Ouest*/
 
                 SInom1 = "pisteNO" + i.ToString();
-                pistei = Instantiate(PisteNO, new Vector3(-(float)positionX / 100, 0.0f, 0.0f), Quaternion.Euler(0f, 90f, 0));
+                pistei = Instantiate(PisteNO, new Vector3(-positionX / 100, 0.0f, 0.0f), Quaternion.Euler(0f, 90f, 0));
                 pistei.gameObject.SetActive(true);
                 pistei.gameObject.name = SInom1;
                 pistei.transform.parent = ConteneurPiste.transform;
@@ -208,7 +208,7 @@ public class piste : MonoBehaviour
                 /*Piste Nord Est*/
 
                 SInom1 = "pisteNE" + i.ToString();
-                pistei = Instantiate(PisteNE, new Vector3((float)positionX / 100, 0.0f, 0f), Quaternion.Euler(0f, 180, 0));
+                pistei = Instantiate(PisteNE, new Vector3(positionX / 100, 0.0f, 0f), Quaternion.Euler(0f, 180, 0));
                 pistei.gameObject.SetActive(true);
                 pistei.gameObject.name = SInom1;
                 pistei.transform.parent = ConteneurPiste.transform;
@@ -219,7 +219,7 @@ public class piste : MonoBehaviour
                 /*Piste Sud Est*/
 
                 SInom1 = "pisteSE" + i.ToString();
-                pistei = Instantiate(PisteSE, new Vector3((float)positionX / 100, 0.0f, 0f), Quaternion.Euler(0f, -90, 0));
+                pistei = Instantiate(PisteSE, new Vector3(positionX / 100, 0.0f, 0f), Quaternion.Euler(0f, -90, 0));
                 pistei.gameObject.SetActive(true);
                 pistei.gameObject.name = SInom1;
                 pistei.transform.parent = ConteneurPiste.transform;
@@ -230,7 +230,7 @@ public class piste : MonoBehaviour
                 /*Piste Sud Ouest*/
 
                 SInom1 = "pisteSO" + i.ToString();
-                pistei = Instantiate(PisteSO, new Vector3(-(float)positionX / 100, 0.0f, 0f), Quaternion.Euler(0f, 0, 0));
+                pistei = Instantiate(PisteSO, new Vector3(-positionX / 100, 0.0f, 0f), Quaternion.Euler(0f, 0, 0));
                 pistei.gameObject.SetActive(true);
                 pistei.gameObject.name = SInom1;
                 pistei.transform.parent = ConteneurPiste.transform;
@@ -253,7 +253,7 @@ public class piste : MonoBehaviour
                 if (i > 0)
                 {
                     SInom1 = "ligneHAUT" + i.ToString();
-                    lignei = Instantiate(PisteBandes, new Vector3(0f, 0f, (float)positionZ / 100), Quaternion.Euler(0f, 0f, 0f));
+                    lignei = Instantiate(PisteBandes, new Vector3(0f, 0f, positionZ / 100), Quaternion.Euler(0f, 0f, 0f));
 
                     lignei.gameObject.SetActive(true);
                     lignei.gameObject.name = SInom1;
@@ -264,7 +264,7 @@ public class piste : MonoBehaviour
 
                     /*Bas de la piste*/
                     SInom1 = "ligneBAS" + i.ToString();
-                    lignei = Instantiate(PisteBandes, new Vector3(0.0f, 0f, -(float)positionZ / 100), Quaternion.Euler(0f, 0f, 0f));
+                    lignei = Instantiate(PisteBandes, new Vector3(0.0f, 0f, -positionZ / 100), Quaternion.Euler(0f, 0f, 0f));
                     lignei.gameObject.SetActive(true);
                     lignei.gameObject.name = SInom1;
                     lignei.transform.parent = ConteneurLigne.transform;
@@ -273,7 +273,7 @@ public class piste : MonoBehaviour
                     lignei.GetComponent<Animation>().Play("AnimPiste");
 
                     SInom1 = "ligneNE" + i.ToString();
-                    lignei = Instantiate(RondBandes, new Vector3((float)positionX / 100, 0f, 0), Quaternion.Euler(0f, 180, 0));
+                    lignei = Instantiate(RondBandes, new Vector3(positionX / 100, 0f, 0), Quaternion.Euler(0f, 180, 0));
                     lignei.gameObject.SetActive(true);
                     lignei.gameObject.name = SInom1;
                     lignei.transform.parent = ConteneurLigne.transform;
@@ -282,7 +282,7 @@ public class piste : MonoBehaviour
                     lignei.GetComponent<Animation>().Play("AnimPiste");
 
                     SInom1 = "ligneSE" + i.ToString();
-                    lignei = Instantiate(RondBandes, new Vector3((float)positionX / 100, 0f, 0), Quaternion.Euler(0f, -90, 0));
+                    lignei = Instantiate(RondBandes, new Vector3(positionX / 100, 0f, 0), Quaternion.Euler(0f, -90, 0));
                     lignei.gameObject.SetActive(true);
                     lignei.gameObject.name = SInom1;
                     lignei.transform.parent = ConteneurLigne.transform;
@@ -291,7 +291,7 @@ public class piste : MonoBehaviour
                     lignei.GetComponent<Animation>().Play("AnimPiste");
 
                     SInom1 = "ligneNO" + i.ToString();
-                    lignei = Instantiate(RondBandes, new Vector3(-(float)positionX / 100, 0f, 0), Quaternion.Euler(0f, 90, 0));
+                    lignei = Instantiate(RondBandes, new Vector3(-positionX / 100, 0f, 0), Quaternion.Euler(0f, 90, 0));
                     lignei.gameObject.SetActive(true);
                     lignei.gameObject.name = SInom1;
                     lignei.transform.parent = ConteneurLigne.transform;
@@ -300,7 +300,7 @@ public class piste : MonoBehaviour
                     lignei.GetComponent<Animation>().Play("AnimPiste");
 
                     SInom1 = "ligneSO" + i.ToString();
-                    lignei = Instantiate(RondBandes, new Vector3(-(float)positionX / 100, 0f, 0), Quaternion.Euler(0f, 0, 0));
+                    lignei = Instantiate(RondBandes, new Vector3(-positionX / 100, 0f, 0), Quaternion.Euler(0f, 0, 0));
                     lignei.gameObject.SetActive(true);
                     lignei.gameObject.name = SInom1;
                     lignei.transform.parent = ConteneurLigne.transform;
@@ -330,7 +330,7 @@ public class piste : MonoBehaviour
 
                 /*Haut de la piste*/
                 string SInom1 = "pisteHAUT" + i.ToString();
-                pistei = Instantiate(PisteHAUT, new Vector3(0f, 0.0f, (float)positionZ / 100), Quaternion.Euler(0f, 0f, 0f));
+                pistei = Instantiate(PisteHAUT, new Vector3(0f, 0.0f, positionZ / 100), Quaternion.Euler(0f, 0f, 0f));
                 pistei.gameObject.SetActive(true);
                 pistei.gameObject.name = SInom1;
                 pistei.transform.parent = ConteneurPiste.transform;
@@ -342,7 +342,7 @@ public class piste : MonoBehaviour
 
                 /*Bas de la piste*/
                 SInom1 = "pisteBAS" + i.ToString();
-                pistei = Instantiate(PisteBAS, new Vector3(0.0f, 0f , -(float)positionZ / 100), Quaternion.Euler(0f, 0, 0));
+                pistei = Instantiate(PisteBAS, new Vector3(0.0f, 0f , -positionZ / 100), Quaternion.Euler(0f, 0, 0));
                 pistei.gameObject.SetActive(true);
                 pistei.gameObject.name = SInom1;
                 pistei.transform.parent = ConteneurPiste.transform;
@@ -354,7 +354,7 @@ public class piste : MonoBehaviour
                 /*Piste droite*/
 
                 SInom1 = "pisteDROITE" + i.ToString();
-                pistei = Instantiate(PisteDROITE, new Vector3((float)positionX / 100, 0.0f, 0f), Quaternion.Euler(0f, 90, 0));
+                pistei = Instantiate(PisteDROITE, new Vector3(positionX / 100, 0.0f, 0f), Quaternion.Euler(0f, 90, 0));
                 pistei.gameObject.SetActive(true);
                 pistei.gameObject.name = SInom1;
                 pistei.transform.parent = ConteneurPiste.transform;
@@ -367,7 +367,7 @@ public class piste : MonoBehaviour
                 /*Piste gauche*/
 
                 SInom1 = "pisteGAUCHE" + i.ToString();
-                pistei = Instantiate(PisteGAUCHE, new Vector3(-(float)positionX / 100, 0.0f, 0f), Quaternion.Euler(0f, 90, 0));
+                pistei = Instantiate(PisteGAUCHE, new Vector3(-positionX / 100, 0.0f, 0f), Quaternion.Euler(0f, 90, 0));
                 pistei.gameObject.SetActive(true);
                 pistei.gameObject.name = SInom1;
                 pistei.transform.parent = ConteneurPiste.transform;
@@ -381,7 +381,7 @@ public class piste : MonoBehaviour
                 SInom1 = "pisteNO" + i.ToString();
                 // Each curve sits at (±positionXRond, ±positionZAngle). The sign pair and the y
                 // rotation together pick the quadrant, so the two must change together.
-                pistei = Instantiate(PisteNO, new Vector3(-(float)positionXRond / 100, 0.0f, (float)positionZAngle / 100), Quaternion.Euler(0f, 90f, 0));
+                pistei = Instantiate(PisteNO, new Vector3(-positionXRond / 100, 0.0f, positionZAngle / 100), Quaternion.Euler(0f, 90f, 0));
                 pistei.gameObject.SetActive(true);
                 pistei.gameObject.name = SInom1;
                 pistei.transform.parent = ConteneurPiste.transform;
@@ -392,7 +392,7 @@ public class piste : MonoBehaviour
                 /*Piste Nord Est*/
 
                 SInom1 = "pisteNE" + i.ToString();
-                pistei = Instantiate(PisteNE, new Vector3((float)positionXRond / 100, 0.0f, (float)positionZAngle / 100), Quaternion.Euler(0f, 180, 0));
+                pistei = Instantiate(PisteNE, new Vector3(positionXRond / 100, 0.0f, positionZAngle / 100), Quaternion.Euler(0f, 180, 0));
                 pistei.gameObject.SetActive(true);
                 pistei.gameObject.name = SInom1;
                 pistei.transform.parent = ConteneurPiste.transform;
@@ -403,7 +403,7 @@ public class piste : MonoBehaviour
                 /*Piste Sud Est*/
 
                 SInom1 = "pisteSE" + i.ToString();
-                pistei = Instantiate(PisteSE, new Vector3((float)positionXRond / 100, 0.0f, -(float)positionZAngle / 100), Quaternion.Euler(0f, -90, 0));
+                pistei = Instantiate(PisteSE, new Vector3(positionXRond / 100, 0.0f, -positionZAngle / 100), Quaternion.Euler(0f, -90, 0));
                 pistei.gameObject.SetActive(true);
                 pistei.gameObject.name = SInom1;
                 pistei.transform.parent = ConteneurPiste.transform;
@@ -414,7 +414,7 @@ public class piste : MonoBehaviour
                 /*Piste Sud Ouest*/
 
                 SInom1 = "pisteSO" + i.ToString();
-                pistei = Instantiate(PisteSO, new Vector3(-(float)positionXRond / 100, 0.0f, -(float)positionZAngle / 100), Quaternion.Euler(0f, 0, 0));
+                pistei = Instantiate(PisteSO, new Vector3(-positionXRond / 100, 0.0f, -positionZAngle / 100), Quaternion.Euler(0f, 0, 0));
                 pistei.gameObject.SetActive(true);
                 pistei.gameObject.name = SInom1;
                 pistei.transform.parent = ConteneurPiste.transform;
@@ -435,7 +435,7 @@ public class piste : MonoBehaviour
                 if (i > 0)
                 {
                     SInom1 = "ligneHAUT" + i.ToString();
-                    lignei = Instantiate(PisteBandes, new Vector3(0f, 0f, (float)positionZ / 100), Quaternion.Euler(0f, 0f, 0f));
+                    lignei = Instantiate(PisteBandes, new Vector3(0f, 0f, positionZ / 100), Quaternion.Euler(0f, 0f, 0f));
                     
                     lignei.gameObject.SetActive(true);
                     lignei.gameObject.name = SInom1;
@@ -446,7 +446,7 @@ public class piste : MonoBehaviour
 
                     /*Bas de la piste*/
                     SInom1 = "ligneBAS" + i.ToString();
-                    lignei = Instantiate(PisteBandes, new Vector3(0.0f, 0f, -(float)positionZ / 100), Quaternion.Euler(0f, 0, 0));
+                    lignei = Instantiate(PisteBandes, new Vector3(0.0f, 0f, -positionZ / 100), Quaternion.Euler(0f, 0, 0));
                     lignei.gameObject.SetActive(true);
                     lignei.gameObject.name = SInom1;
                     lignei.transform.parent = ConteneurLigne.transform;
@@ -457,7 +457,7 @@ public class piste : MonoBehaviour
                     /*droite de la piste*/
 
                     SInom1 = "ligneDROITE" + i.ToString();
-                    lignei = Instantiate(PisteBandes, new Vector3((float)positionX / 100, 0f, 0), Quaternion.Euler(0f, 90, 0));
+                    lignei = Instantiate(PisteBandes, new Vector3(positionX / 100, 0f, 0), Quaternion.Euler(0f, 90, 0));
                     lignei.gameObject.SetActive(true);
                     lignei.gameObject.name = SInom1;
                     lignei.transform.parent = ConteneurLigne.transform;
@@ -467,7 +467,7 @@ public class piste : MonoBehaviour
 
                     /*Gauche de la piste*/
                     SInom1 = "ligneGAUCHE" + i.ToString();
-                    lignei = Instantiate(PisteBandes, new Vector3(-(float)positionX / 100, 0f, 0), Quaternion.Euler(0f, 90, 0));
+                    lignei = Instantiate(PisteBandes, new Vector3(-positionX / 100, 0f, 0), Quaternion.Euler(0f, 90, 0));
                     lignei.gameObject.SetActive(true);
                     lignei.gameObject.name = SInom1;
                     lignei.transform.parent = ConteneurLigne.transform;
@@ -478,7 +478,7 @@ public class piste : MonoBehaviour
                     /*Ronds de la piste*/
 
                     SInom1 = "ligneNE" + i.ToString();
-                    lignei = Instantiate(RondBandes, new Vector3((float)positionXRond / 100, 0f, (float)positionZAngle / 100), Quaternion.Euler(0f, 180, 0));
+                    lignei = Instantiate(RondBandes, new Vector3(positionXRond / 100, 0f, positionZAngle / 100), Quaternion.Euler(0f, 180, 0));
                     lignei.gameObject.SetActive(true);
                     lignei.gameObject.name = SInom1;
                     lignei.transform.parent = ConteneurLigne.transform;
@@ -487,7 +487,7 @@ public class piste : MonoBehaviour
                     lignei.GetComponent<Animation>().Play("AnimPiste");
 
                     SInom1 = "ligneSE" + i.ToString();
-                    lignei = Instantiate(RondBandes, new Vector3((float)positionXRond / 100, 0f, -(float)positionZAngle / 100), Quaternion.Euler(0f, -90, 0));
+                    lignei = Instantiate(RondBandes, new Vector3(positionXRond / 100, 0f, -positionZAngle / 100), Quaternion.Euler(0f, -90, 0));
                     lignei.gameObject.SetActive(true);
                     lignei.gameObject.name = SInom1;
                     lignei.transform.parent = ConteneurLigne.transform;
@@ -496,7 +496,7 @@ public class piste : MonoBehaviour
                     lignei.GetComponent<Animation>().Play("AnimPiste");
 
                     SInom1 = "ligneNO" + i.ToString();
-                    lignei = Instantiate(RondBandes, new Vector3(-(float)positionXRond / 100, 0f, (float)positionZAngle / 100), Quaternion.Euler(0f, 90, 0));
+                    lignei = Instantiate(RondBandes, new Vector3(-positionXRond / 100, 0f, positionZAngle / 100), Quaternion.Euler(0f, 90, 0));
                     lignei.gameObject.SetActive(true);
                     lignei.gameObject.name = SInom1;
                     lignei.transform.parent = ConteneurLigne.transform;
@@ -505,7 +505,7 @@ public class piste : MonoBehaviour
                     lignei.GetComponent<Animation>().Play("AnimPiste");
 
                     SInom1 = "ligneSO" + i.ToString();
-                    lignei = Instantiate(RondBandes, new Vector3(-(float)positionXRond / 100, 0f, -(float)positionZAngle / 100), Quaternion.Euler(0f, 0, 0));
+                    lignei = Instantiate(RondBandes, new Vector3(-positionXRond / 100, 0f, -positionZAngle / 100), Quaternion.Euler(0f, 0, 0));
                     lignei.gameObject.SetActive(true);
                     lignei.gameObject.name = SInom1;
                     lignei.transform.parent = ConteneurLigne.transform;
