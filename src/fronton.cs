@@ -607,9 +607,7 @@ public class fronton : MonoBehaviour
 
                     if (!tabConstruction[i].Contains("poteau"))
                     {
-                        float def = testobjets;
-
-                        posObjets = posObjets + def;
+                        posObjets = posObjets + testobjets;
 
                         // If the laid-out length goes past the rounded width plus 0.5 m, the line
                         // is discarded. Example: a rounded width of 1900 allows up to 19.5 m.
