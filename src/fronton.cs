@@ -556,7 +556,7 @@ public class fronton : MonoBehaviour
                 {
                     typeChargement = tabConstruction[i];
                     // tailleObjets holds lengths in centimetres. For example, 200 becomes 2.0 m.
-                    float testobjets = (Int32.Parse(Global.tailleObjets[tabConstruction[i]].ToString())) * 0.01f;
+                    float longueurObjet = (Int32.Parse(Global.tailleObjets[tabConstruction[i]].ToString())) * 0.01f;
                     GameObject temp = (GameObject)Instantiate(Resources.Load("objets/" + tabConstruction[i]), new Vector3(0, 0, -posObjets), Quaternion.Euler(-90, -90, 0));
                     temp.transform.parent = gameObject.transform;
 
@@ -607,7 +607,7 @@ public class fronton : MonoBehaviour
 
                     if (!tabConstruction[i].Contains("poteau"))
                     {
-                        posObjets = posObjets + testobjets;
+                        posObjets = posObjets + longueurObjet;
 
                         // If the laid-out length goes past the rounded width plus 0.5 m, the line
                         // is discarded. Example: a rounded width of 1900 allows up to 19.5 m.
