@@ -819,19 +819,19 @@ public class fronton : MonoBehaviour
             GameObject.Find("ValueLargeur").GetComponent<Text>().text = largeurDelimite.ToString() + " m";
             GameObject.Find("CartoucheLargeurTerrain").GetComponent<Text>().text = "- " + largeurDelimite.ToString() + " m";
 
-            piste Monfronton = FindObjectOfType(typeof(piste)) as piste;
+            piste maPiste = FindObjectOfType(typeof(piste)) as piste;
 
             // In free mode, the footprint is computed here and pushed to the piste. Otherwise, the
             // value already typed in the input field is only displayed.
-            if (Monfronton.PFLibre)
+            if (maPiste.PFLibre)
             {
-                if(Monfronton.nbCouloirs>0)
+                if(maPiste.nbCouloirs>0)
                 {
-                    largeurAccessoires = largeurAccessoires +(Monfronton.securiteAutourPiste * 2f ) / 100+ (Monfronton.securiteInterieurPiste * 2f) / 100;
-                    largeurAccessoires = largeurAccessoires + (2 * Monfronton.nbCouloirs * Monfronton.largeurCouloirs)/ 100f;
+                    largeurAccessoires = largeurAccessoires +(maPiste.securiteAutourPiste * 2f ) / 100+ (maPiste.securiteInterieurPiste * 2f) / 100;
+                    largeurAccessoires = largeurAccessoires + (2 * maPiste.nbCouloirs * maPiste.largeurCouloirs)/ 100f;
                 }
                 else
-                    largeurAccessoires = largeurAccessoires + (Monfronton.securiteAutourPiste * 2f) / 100;
+                    largeurAccessoires = largeurAccessoires + (maPiste.securiteAutourPiste * 2f) / 100;
 
                 GameObject.Find("inputlLargeurPF").GetComponent<InputField>().text = largeurAccessoires.ToString();
 
@@ -841,7 +841,7 @@ public class fronton : MonoBehaviour
                 GameObject CartoucheLargeurPF = GameObject.Find("CartoucheLargeurPF");
                 if (CartoucheLargeurPF != null)
                     CartoucheLargeurPF.GetComponent<Text>().text = "- " + largeurAccessoires.ToString() + " m";
-                Monfronton.changerLargeurTerrain(int.Parse((Mathf.RoundToInt(largeurAccessoires * 100)).ToString()), largeurDelimiteIntcm);
+                maPiste.changerLargeurTerrain(int.Parse((Mathf.RoundToInt(largeurAccessoires * 100)).ToString()), largeurDelimiteIntcm);
             }
             else
             {
