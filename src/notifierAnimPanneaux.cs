@@ -6,9 +6,9 @@ using UnityEngine;
 /// </summary>
 public class notifierAnimPanneaux : MonoBehaviour
 {
-    public void lancerAnim(bool toto)
+    public void lancerAnim(bool bJouer)
     {
-        if (toto)
+        if (bJouer)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().PlayMotion("Motion1-off");
         }
@@ -21,9 +21,9 @@ public class notifierAnimPanneaux : MonoBehaviour
     /// <summary>
     /// Reversed sense: false plays "Motion2-on" and true rewinds it.
     /// </summary>
-    public void lancerAnimAutres(bool toto)
+    public void lancerAnimAutres(bool bRembobiner)
     {
-        if (!toto)
+        if (!bRembobiner)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().PlayMotion("Motion2-on");
         }
@@ -36,9 +36,9 @@ public class notifierAnimPanneaux : MonoBehaviour
     /// <summary>
     /// "Motion-1-off" is a separate clip from "Motion1-off" used by lancerAnim.
     /// </summary>
-    public void lancerAnimOff(bool toto)
+    public void lancerAnimOff(bool bJouer)
     {
-        if (toto)
+        if (bJouer)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().PlayMotion("Motion-1-off");
         }
@@ -52,11 +52,11 @@ public class notifierAnimPanneaux : MonoBehaviour
     /// Both clips are reset first so a clip that has already played can start again from its
     /// beginning, whichever one played last.
     /// </summary>
-    public void masquerEtape2(bool toto)
+    public void masquerEtape2(bool bMasquer)
     {
         this.gameObject.GetComponent<EMSimpleMotion>().Reset("Motion2-retour");
         this.gameObject.GetComponent<EMSimpleMotion>().Reset("Motion2-masquer");
-        if (!toto)
+        if (!bMasquer)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().PlayMotion("Motion2-retour");
 
@@ -67,9 +67,9 @@ public class notifierAnimPanneaux : MonoBehaviour
         }
     }
 
-    public void lancerAnimOff2(bool toto)
+    public void lancerAnimOff2(bool bJouer)
     {
-        if (toto)
+        if (bJouer)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().PlayMotion("Motion-2-off");
         }
@@ -82,9 +82,9 @@ public class notifierAnimPanneaux : MonoBehaviour
     /// <summary>
     /// Reversed sense: true rewinds "Motion3-on" and false plays it.
     /// </summary>
-    public void lancerAnim3(bool toto)
+    public void lancerAnim3(bool bRembobiner)
     {
-        if (toto)
+        if (bRembobiner)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().RewindMotion("Motion3-on");
         }
@@ -98,9 +98,9 @@ public class notifierAnimPanneaux : MonoBehaviour
     /// Each ouvrirPanneau method follows the same pattern: true plays the panel's clip and false
     /// rewinds it, closing the panel.
     /// </summary>
-    public void ouvrirPanneau11(bool toto)
+    public void ouvrirPanneau11(bool bOuvrir)
     {
-        if (toto)
+        if (bOuvrir)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP1-1");
         }
@@ -110,9 +110,9 @@ public class notifierAnimPanneaux : MonoBehaviour
         }
     }
 
-    public void ouvrirPanneau12(bool toto)
+    public void ouvrirPanneau12(bool bOuvrir)
     {
-        if (toto)
+        if (bOuvrir)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP1-2");
         }
@@ -122,9 +122,9 @@ public class notifierAnimPanneaux : MonoBehaviour
         }
     }
 
-    public void ouvrirPanneau13(bool toto)
+    public void ouvrirPanneau13(bool bOuvrir)
     {
-        if (toto)
+        if (bOuvrir)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP1-3");
         }
@@ -134,9 +134,9 @@ public class notifierAnimPanneaux : MonoBehaviour
         }
     }
 
-    public void ouvrirPanneau21(bool toto)
+    public void ouvrirPanneau21(bool bOuvrir)
     {
-        if (toto)
+        if (bOuvrir)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP2-1");
         }
@@ -146,9 +146,9 @@ public class notifierAnimPanneaux : MonoBehaviour
         }
     }
 
-    public void ouvrirPanneau31(bool toto)
+    public void ouvrirPanneau31(bool bOuvrir)
     {
-        if (toto)
+        if (bOuvrir)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP3-1");
         }
@@ -158,9 +158,9 @@ public class notifierAnimPanneaux : MonoBehaviour
         }
     }
 
-    public void ouvrirPanneau41(bool toto)
+    public void ouvrirPanneau41(bool bOuvrir)
     {
-        if (toto)
+        if (bOuvrir)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP4-1");
         }
@@ -170,9 +170,9 @@ public class notifierAnimPanneaux : MonoBehaviour
         }
     }
 
-    public void ouvrirPanneau51(bool toto)
+    public void ouvrirPanneau51(bool bOuvrir)
     {
-        if (toto)
+        if (bOuvrir)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP5-1");
         }
@@ -182,9 +182,9 @@ public class notifierAnimPanneaux : MonoBehaviour
         }
     }
 
-    public void ouvrirPanneau61(bool toto)
+    public void ouvrirPanneau61(bool bOuvrir)
     {
-        if (toto)
+        if (bOuvrir)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP6-1");
         }
@@ -193,9 +193,9 @@ public class notifierAnimPanneaux : MonoBehaviour
             this.gameObject.GetComponent<EMSimpleMotion>().RewindMotion("MotionP6-1");
         }
     }
-    public void ouvrirPanneau71(bool toto)
+    public void ouvrirPanneau71(bool bOuvrir)
     {
-        if (toto)
+        if (bOuvrir)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP7-1");
         }
@@ -205,9 +205,9 @@ public class notifierAnimPanneaux : MonoBehaviour
         }
     }
 
-    public void ouvrirPanneau33(bool toto)
+    public void ouvrirPanneau33(bool bOuvrir)
     {
-        if (toto)
+        if (bOuvrir)
         {
             this.gameObject.GetComponent<EMSimpleMotion>().PlayMotion("MotionP3-3");
         }
