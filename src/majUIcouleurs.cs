@@ -154,7 +154,7 @@ public class majUIcouleurs : MonoBehaviour
 
                     // Fixed at 12 rather than a palette length, so tabCouleur must hold at least
                     // 12 colours.
-                    if (cptIndice < 12)
+                    if (cptIndice < nbCouleursMax)
                     {
                         toggleTemp.GetComponent<CanvasGroup>().alpha = 1;
                         toggleTemp.interactable = true;
