@@ -110,8 +110,7 @@ public class poteau : MonoBehaviour
                                     // The corner post at index 5 on the top or bottom palisade is
                                     // raised to at least the left pediment's default height, so it
                                     // can carry that pediment's panels.
-                                    int iHauteurChange = Mathf.Max(iHauteur, Global.hauteurCadresDefaut2);
-                                    changeHauteur(iHauteurChange);
+                                    changeHauteur(Mathf.Max(iHauteur, Global.hauteurCadresDefaut2));
                                 }
                                 else { changeHauteur(iHauteur); }
                             }
@@ -127,8 +126,7 @@ public class poteau : MonoBehaviour
                                         // missing, no resize happens at all.
                                         if (indice == paliHautGauche.tabBase.Length - 5)
                                         {
-                                            int iHauteurChange = Mathf.Max(iHauteur, Global.hauteurCadresDefaut3);
-                                            changeHauteur(iHauteurChange);
+                                            changeHauteur(Mathf.Max(iHauteur, Global.hauteurCadresDefaut3));
                                         }
                                         else { changeHauteur(iHauteur); }
                                     }
@@ -150,18 +148,15 @@ public class poteau : MonoBehaviour
                 {
                     if(palissadeFronton < 2)
                     {
-                        int iHauteurChange = Mathf.Max(iHauteur, Global.hauteurCadresDefaut2);
-                        changeHauteur(iHauteurChange);
+                        changeHauteur(Mathf.Max(iHauteur, Global.hauteurCadresDefaut2));
                     }
                     else if (!Global.bAnglesDansPalissade)
                     {
-                        int iHauteurChange = iHauteur;
-                        changeHauteur(iHauteurChange);
+                        changeHauteur(iHauteur);
                     }
                     else
                     {
-                        int iHauteurChange = Mathf.Max(iHauteur, Global.hauteurCadresDefaut0);
-                        changeHauteur(iHauteurChange);
+                        changeHauteur(Mathf.Max(iHauteur, Global.hauteurCadresDefaut0));
                     }
                 }
                 //dernier poteau droit
@@ -169,18 +164,15 @@ public class poteau : MonoBehaviour
                 {
                     if(palissadeFronton < 2)
                     {
-                        int iHauteurChange = Mathf.Max(iHauteur, Global.hauteurCadresDefaut3);
-                        changeHauteur(iHauteurChange);
+                        changeHauteur(Mathf.Max(iHauteur, Global.hauteurCadresDefaut3));
                     }
                     else if (!Global.bAnglesDansPalissade)
                     {
-                        int iHauteurChange = iHauteur;
-                        changeHauteur(iHauteurChange);
+                        changeHauteur(iHauteur);
                     }
                     else
                     {
-                        int iHauteurChange = Mathf.Max(iHauteur, Global.hauteurCadresDefaut1);
-                        changeHauteur(iHauteurChange);
+                        changeHauteur(Mathf.Max(iHauteur, Global.hauteurCadresDefaut1));
                     }
                 }
             }
