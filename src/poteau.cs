@@ -119,12 +119,12 @@ public class poteau : MonoBehaviour
                             {
                                 if (palissadeFronton < 2)
                                 {
-                                    palissade paliHautGauche = paliFrontonObjet.GetComponent<palissade>();
-                                    if (paliHautGauche){
+                                    palissade paliCourante = paliFrontonObjet.GetComponent<palissade>();
+                                    if (paliCourante){
                                         // The mirrored corner at length-5 takes at least the right
                                         // pediment's default. If the palisade component is
                                         // missing, no resize happens at all.
-                                        if (indice == paliHautGauche.tabBase.Length - 5)
+                                        if (indice == paliCourante.tabBase.Length - 5)
                                         {
                                             changeHauteur(Mathf.Max(iHauteur, Global.hauteurCadresDefaut3));
                                         }
