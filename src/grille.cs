@@ -431,17 +431,17 @@ public class grille : MonoBehaviour
 
             if (this.palissadeFronton == 0) //HAUT
             {
-                GameObject frontonBas = GameObject.Find("FrontonGauche");
+                GameObject frontonGauche = GameObject.Find("FrontonGauche");
 
-                tempGrille = GetFirstLastAutreBord(frontonBas, 1); // first poteaufronton
-                tempGrilleAngle = GetFirstLastAutreBord(frontonBas, 2); // last grillefronton
+                tempGrille = GetFirstLastAutreBord(frontonGauche, 1); // first poteaufronton
+                tempGrilleAngle = GetFirstLastAutreBord(frontonGauche, 2); // last grillefronton
             }
             else if (this.palissadeFronton == 1) // BAS
             {
-                GameObject frontonBas = GameObject.Find("FrontonGauche");
+                GameObject frontonGauche = GameObject.Find("FrontonGauche");
 
-                tempGrille = GetFirstLastAutreBord(frontonBas, -1); // last poteaufronton
-                tempGrilleAngle = GetFirstLastAutreBord(frontonBas, -2); // first grillefronton
+                tempGrille = GetFirstLastAutreBord(frontonGauche, -1); // last poteaufronton
+                tempGrilleAngle = GetFirstLastAutreBord(frontonGauche, -2); // first grillefronton
             }
             else if (this.palissadeFronton == 2) // GAUCHE
             {
