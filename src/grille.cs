@@ -649,10 +649,10 @@ public class grille : MonoBehaviour
     /// </summary>
     Transform GetNextPrevious(int sens)
     {
-        int nextValue = -1;
-        int previousValue = -1;
-        int nextValueAngle = -1;
-        int previousValueAngle = -1;
+        int iPoteauSuivant = -1;
+        int iGrilleSuivante = -1;
+        int iPoteauPrecedent = -1;
+        int iGrillePrecedente = -1;
         for (int i = 0; i < listeIndices.Length; i++)
         {
             if (sens > 0)
@@ -663,39 +663,39 @@ public class grille : MonoBehaviour
                     {
                         if (sens == 1)
                         {
-                            if (nextValue == -1)
+                            if (iPoteauSuivant == -1)
                             {
-                                nextValue = i;
+                                iPoteauSuivant = i;
                             }
                             else
                             {
                                 // The closest higher match is kept: a candidate replaces the
                                 // current one when the current one has a smaller index.
-                                if (listeIndices[nextValue] < indice && listeIndices[i] > indice)
+                                if (listeIndices[iPoteauSuivant] < indice && listeIndices[i] > indice)
                                 {
-                                    nextValue = i;
+                                    iPoteauSuivant = i;
                                 }
-                                else if (listeIndices[nextValue] > listeIndices[i])
+                                else if (listeIndices[iPoteauSuivant] > listeIndices[i])
                                 {
-                                    nextValue = i;
+                                    iPoteauSuivant = i;
                                 }
                             }
                         }
                         else
                         {
-                            if (previousValue == -1)
+                            if (iGrilleSuivante == -1)
                             {
-                                previousValue = i;
+                                iGrilleSuivante = i;
                             }
                             else
                             {
-                                if (listeIndices[previousValue] < indice)
+                                if (listeIndices[iGrilleSuivante] < indice)
                                 {
-                                    previousValue = i;
+                                    iGrilleSuivante = i;
                                 }
-                                else if (listeIndices[previousValue] > listeIndices[i])
+                                else if (listeIndices[iGrilleSuivante] > listeIndices[i])
                                 {
-                                    previousValue = i;
+                                    iGrilleSuivante = i;
                                 }
                             }
                         }
@@ -710,36 +710,36 @@ public class grille : MonoBehaviour
                     // one.
                     if ((sens == -1 && listeIndices[i] % 2 != 0) || (sens == -2 && listeIndices[i] % 2 == 0) || (sens == -2 && listeIndices[i] % 2 != 0 && listeGrilles[i].parent.name.Contains("Angle")))
                     {
-                        if (nextValueAngle != -1)
+                        if (iPoteauPrecedent != -1)
                         {
-                            if (sens == -1 && listeIndices[nextValueAngle] < listeIndices[i])
+                            if (sens == -1 && listeIndices[iPoteauPrecedent] < listeIndices[i])
                             {
-                                if (!listeGrilles[i].parent.name.Contains("Angle")) nextValueAngle = i; // angle not allowed
+                                if (!listeGrilles[i].parent.name.Contains("Angle")) iPoteauPrecedent = i; // angle not allowed
                             }
-                            else if (sens == -2 && previousValueAngle == -1)
+                            else if (sens == -2 && iGrillePrecedente == -1)
                             {
-                                previousValueAngle = i;
+                                iGrillePrecedente = i;
                             }
-                            else if (sens == -2 && listeIndices[previousValueAngle] < listeIndices[i])
+                            else if (sens == -2 && listeIndices[iGrillePrecedente] < listeIndices[i])
                             {
-                                previousValueAngle = i;
+                                iGrillePrecedente = i;
                             }
                         }
                         else if (sens == -1 && listeIndices[i] < indice && !listeGrilles[i].parent.name.Contains("Angle")) // angle not allowed
                         {
-                            nextValueAngle = i;
+                            iPoteauPrecedent = i;
                         }
 
-                        if (previousValueAngle == -1)
+                        if (iGrillePrecedente == -1)
                         {
                             if (sens == -2 && listeIndices[i] < indice)
                             {
-                                previousValueAngle = i;
+                                iGrillePrecedente = i;
                             }
                         }
-                        else if (sens == -2 && listeIndices[previousValueAngle] < listeIndices[i])
+                        else if (sens == -2 && listeIndices[iGrillePrecedente] < listeIndices[i])
                         {
-                            previousValueAngle = i;
+                            iGrillePrecedente = i;
                         }
                     }
                 }
@@ -749,31 +749,31 @@ public class grille : MonoBehaviour
         switch (sens)
         {
             case 1:
-                if (nextValue < listeIndices.Length && nextValue >= 0)
+                if (iPoteauSuivant < listeIndices.Length && iPoteauSuivant >= 0)
                 {
-                    if (!listeGrilles[nextValue].parent.name.Contains("Angle")) return listeGrilles[nextValue];
+                    if (!listeGrilles[iPoteauSuivant].parent.name.Contains("Angle")) return listeGrilles[iPoteauSuivant];
                     return null; // angle not allowed
                 }
                 break;
 
             case 2:
-                if (previousValue == -1) return null;
+                if (iGrilleSuivante == -1) return null;
 
-                if (previousValue < listeIndices.Length && previousValue >= 0) return listeGrilles[previousValue];
+                if (iGrilleSuivante < listeIndices.Length && iGrilleSuivante >= 0) return listeGrilles[iGrilleSuivante];
                 break;
 
             case -1:
-                if (nextValueAngle < listeIndices.Length && nextValueAngle >= 0)
+                if (iPoteauPrecedent < listeIndices.Length && iPoteauPrecedent >= 0)
                 {
-                    if (!listeGrilles[nextValueAngle].parent.name.Contains("Angle")) return listeGrilles[nextValueAngle];
+                    if (!listeGrilles[iPoteauPrecedent].parent.name.Contains("Angle")) return listeGrilles[iPoteauPrecedent];
                     return null; // angle not allowed
                 }
                 break;
 
             case -2:
-                if (previousValueAngle == -1) return null;
+                if (iGrillePrecedente == -1) return null;
 
-                if (previousValueAngle < listeIndices.Length && previousValueAngle >= 0) return listeGrilles[previousValueAngle];
+                if (iGrillePrecedente < listeIndices.Length && iGrillePrecedente >= 0) return listeGrilles[iGrillePrecedente];
                 break;
 
             default:
