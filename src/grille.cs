@@ -377,31 +377,31 @@ public class grille : MonoBehaviour
                 {
                     // The post before exists but no panel follows it in this row, so the panel on
                     // the far side of the corner is used instead.
-                    GameObject palissadeFronton = null;
+                    GameObject paliFrontonAutreBord = null;
 
                     if (this.palissadeFronton == 0) //HAUT
                     {
-                        palissadeFronton = GameObject.Find("FrontonGauche");
+                        paliFrontonAutreBord = GameObject.Find("FrontonGauche");
 
-                        tempGrille2 = GetFirstLastAutreBord(palissadeFronton, 2); // last grillefronton
+                        tempGrille2 = GetFirstLastAutreBord(paliFrontonAutreBord, 2); // last grillefronton
                     }
                     else if (this.palissadeFronton == 1) // BAS
                     {
-                        palissadeFronton = GameObject.Find("FrontonGauche");
+                        paliFrontonAutreBord = GameObject.Find("FrontonGauche");
 
-                        tempGrille2 = GetFirstLastAutreBord(palissadeFronton, -2); // first grillefronton
+                        tempGrille2 = GetFirstLastAutreBord(paliFrontonAutreBord, -2); // first grillefronton
                     }
                     else if (this.palissadeFronton == 2) // GAUCHE
                     {
-                        palissadeFronton = GameObject.Find("PalissadeHaut");
+                        paliFrontonAutreBord = GameObject.Find("PalissadeHaut");
 
-                        tempGrille2 = GetFirstLastAutreBord(palissadeFronton, 2); // last grilleautkips
+                        tempGrille2 = GetFirstLastAutreBord(paliFrontonAutreBord, 2); // last grilleautkips
                     }
                     else if (this.palissadeFronton == 3) // DROITE
                     {
-                        palissadeFronton = GameObject.Find("PalissadeHaut");
+                        paliFrontonAutreBord = GameObject.Find("PalissadeHaut");
 
-                        tempGrille2 = GetFirstLastAutreBord(palissadeFronton, -2); // first grilleautkips
+                        tempGrille2 = GetFirstLastAutreBord(paliFrontonAutreBord, -2); // first grilleautkips
                     }
 
                     if (tempGrille2 != null && tempGrille2.GetComponentInChildren<grille>() != null)
@@ -509,31 +509,31 @@ public class grille : MonoBehaviour
                 }
                 else
                 {
-                    GameObject palissadeFronton = null;
+                    GameObject paliFrontonAutreBord = null;
 
                     if (this.palissadeFronton == 0) //HAUT
                     {
-                        palissadeFronton = GameObject.Find("FrontonDroite");
+                        paliFrontonAutreBord = GameObject.Find("FrontonDroite");
 
-                        tempGrilleAngle = GetFirstLastAutreBord(palissadeFronton, 2); // last grillefronton
+                        tempGrilleAngle = GetFirstLastAutreBord(paliFrontonAutreBord, 2); // last grillefronton
                     }
                     else if (this.palissadeFronton == 1) // BAS
                     {
-                        palissadeFronton = GameObject.Find("FrontonDroite");
+                        paliFrontonAutreBord = GameObject.Find("FrontonDroite");
 
-                        tempGrilleAngle = GetFirstLastAutreBord(palissadeFronton, -2); // first grillefronton
+                        tempGrilleAngle = GetFirstLastAutreBord(paliFrontonAutreBord, -2); // first grillefronton
                     }
                     else if (this.palissadeFronton == 2) // GAUCHE
                     {
-                        palissadeFronton = GameObject.Find("palissadeBas");
+                        paliFrontonAutreBord = GameObject.Find("palissadeBas");
 
-                        tempGrilleAngle = GetFirstLastAutreBord(palissadeFronton, 2); // last grilleautkips
+                        tempGrilleAngle = GetFirstLastAutreBord(paliFrontonAutreBord, 2); // last grilleautkips
                     }
                     else if (this.palissadeFronton == 3) // DROITE
                     {
-                        palissadeFronton = GameObject.Find("palissadeBas");
+                        paliFrontonAutreBord = GameObject.Find("palissadeBas");
 
-                        tempGrilleAngle = GetFirstLastAutreBord(palissadeFronton, -2); // first grilleautkips
+                        tempGrilleAngle = GetFirstLastAutreBord(paliFrontonAutreBord, -2); // first grilleautkips
                     }
 
                     if (tempGrilleAngle != null && tempGrilleAngle.GetComponentInChildren<grille>() != null)
