@@ -346,10 +346,10 @@ public class grille : MonoBehaviour
 
         // Odd indices are posts and even ones panels, so -1 is the post before this panel and -2
         // the panel before that post.
-        Transform tempGrille = GetNextPrevious(-1); // previous (calcul en amont)
-        if (tempGrille != null)
+        Transform tempPoteau = GetNextPrevious(-1); // previous (calcul en amont)
+        if (tempPoteau != null)
         {
-            if (tempGrille.GetComponentInChildren<poteau>() != null)
+            if (tempPoteau.GetComponentInChildren<poteau>() != null)
             {
                 Transform tempGrille2 = GetNextPrevious(-2); // 2eme grille
                 if (tempGrille2 != null)
@@ -360,15 +360,15 @@ public class grille : MonoBehaviour
                         // is that of the whole stack.
                         int hauteurMaxApres = Mathf.Max(tempGrille2.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
 
-                        if (tempGrille.GetComponentInChildren<poteau>().bPareBallon == false)
+                        if (tempPoteau.GetComponentInChildren<poteau>().bPareBallon == false)
                         {
-                            if (tempGrille.GetComponentInChildren<poteau>().bVolley == false)
+                            if (tempPoteau.GetComponentInChildren<poteau>().bVolley == false)
                             {
-                                tempGrille.GetComponentInChildren<poteau>().changeHauteur(hauteurMaxApres);
+                                tempPoteau.GetComponentInChildren<poteau>().changeHauteur(hauteurMaxApres);
                             }
                             else
                             {
-                                tempGrille.GetComponentInChildren<poteau>().changeHauteurVolley(hauteurMaxApres);
+                                tempPoteau.GetComponentInChildren<poteau>().changeHauteurVolley(hauteurMaxApres);
                             }
                         }
                     }
@@ -408,15 +408,15 @@ public class grille : MonoBehaviour
                     {
                         int hauteurMaxApres = Mathf.Max(tempGrille2.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
 
-                        if (tempGrille.GetComponentInChildren<poteau>().bPareBallon == false)
+                        if (tempPoteau.GetComponentInChildren<poteau>().bPareBallon == false)
                         {
-                            if (tempGrille.GetComponentInChildren<poteau>().bVolley == false)
+                            if (tempPoteau.GetComponentInChildren<poteau>().bVolley == false)
                             {
-                                tempGrille.GetComponentInChildren<poteau>().changeHauteur(hauteurMaxApres);
+                                tempPoteau.GetComponentInChildren<poteau>().changeHauteur(hauteurMaxApres);
                             }
                             else
                             {
-                                tempGrille.GetComponentInChildren<poteau>().changeHauteurVolley(hauteurMaxApres);
+                                tempPoteau.GetComponentInChildren<poteau>().changeHauteurVolley(hauteurMaxApres);
                             }
                         }
                     }
@@ -433,54 +433,54 @@ public class grille : MonoBehaviour
             {
                 GameObject frontonGauche = GameObject.Find("FrontonGauche");
 
-                tempGrille = GetFirstLastAutreBord(frontonGauche, 1); // first poteaufronton
+                tempPoteau = GetFirstLastAutreBord(frontonGauche, 1); // first poteaufronton
                 tempGrilleAngle = GetFirstLastAutreBord(frontonGauche, 2); // last grillefronton
             }
             else if (this.palissadeFronton == 1) // BAS
             {
                 GameObject frontonGauche = GameObject.Find("FrontonGauche");
 
-                tempGrille = GetFirstLastAutreBord(frontonGauche, -1); // last poteaufronton
+                tempPoteau = GetFirstLastAutreBord(frontonGauche, -1); // last poteaufronton
                 tempGrilleAngle = GetFirstLastAutreBord(frontonGauche, -2); // first grillefronton
             }
             else if (this.palissadeFronton == 2) // GAUCHE
             {
                 GameObject palissadeH = GameObject.Find("PalissadeHaut");
 
-                tempGrille = GetFirstLastAutreBord(palissadeH, 1); // first poteauautkips
+                tempPoteau = GetFirstLastAutreBord(palissadeH, 1); // first poteauautkips
                 tempGrilleAngle = GetFirstLastAutreBord(palissadeH, 2); // last grilleautkips
             }
             else if (this.palissadeFronton == 3) // DROITE
             {
                 GameObject palissadeH = GameObject.Find("PalissadeHaut");
 
-                tempGrille = GetFirstLastAutreBord(palissadeH, -1); // last poteauautkips
+                tempPoteau = GetFirstLastAutreBord(palissadeH, -1); // last poteauautkips
                 tempGrilleAngle = GetFirstLastAutreBord(palissadeH, -2); // first grilleautkips
             }
 
-            if (tempGrille != null && tempGrille.GetComponentInChildren<poteau>() != null && tempGrilleAngle != null && tempGrilleAngle.GetComponentInChildren<grille>() != null)
+            if (tempPoteau != null && tempPoteau.GetComponentInChildren<poteau>() != null && tempGrilleAngle != null && tempGrilleAngle.GetComponentInChildren<grille>() != null)
             {
                 int hauteurMaxApres = Mathf.Max(tempGrilleAngle.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
 
-                if (tempGrille.GetComponentInChildren<poteau>().bPareBallon == false)
+                if (tempPoteau.GetComponentInChildren<poteau>().bPareBallon == false)
                 {
-                    if (tempGrille.GetComponentInChildren<poteau>().bVolley == false)
+                    if (tempPoteau.GetComponentInChildren<poteau>().bVolley == false)
                     {
-                        tempGrille.GetComponentInChildren<poteau>().changeHauteur(hauteurMaxApres);
+                        tempPoteau.GetComponentInChildren<poteau>().changeHauteur(hauteurMaxApres);
                     }
                     else
                     {
-                        tempGrille.GetComponentInChildren<poteau>().changeHauteurVolley(hauteurMaxApres);
+                        tempPoteau.GetComponentInChildren<poteau>().changeHauteurVolley(hauteurMaxApres);
                     }
                 }
             }
         }
 
         // Same steps toward the higher indices: +1 is the next post and +2 the panel after it.
-        tempGrille = GetNextPrevious(1); // next (calcul en aval)
-        if (tempGrille != null)
+        tempPoteau = GetNextPrevious(1); // next (calcul en aval)
+        if (tempPoteau != null)
         {
-            if (tempGrille.GetComponentInChildren<poteau>() != null)
+            if (tempPoteau.GetComponentInChildren<poteau>() != null)
             {
                 Transform tempGrilleAngle = GetNextPrevious(2); // 2eme grille
                 if (tempGrilleAngle != null)
@@ -493,15 +493,15 @@ public class grille : MonoBehaviour
                         {
                             int hauteurMaxApres = Mathf.Max(tempGrilleAngle.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
 
-                            if (tempGrille.GetComponentInChildren<poteau>().bPareBallon == false)
+                            if (tempPoteau.GetComponentInChildren<poteau>().bPareBallon == false)
                             {
-                                if (tempGrille.GetComponentInChildren<poteau>().bVolley == false)
+                                if (tempPoteau.GetComponentInChildren<poteau>().bVolley == false)
                                 {
-                                    tempGrille.GetComponentInChildren<poteau>().changeHauteur(hauteurMaxApres);
+                                    tempPoteau.GetComponentInChildren<poteau>().changeHauteur(hauteurMaxApres);
                                 }
                                 else
                                 {
-                                    tempGrille.GetComponentInChildren<poteau>().changeHauteurVolley(hauteurMaxApres);
+                                    tempPoteau.GetComponentInChildren<poteau>().changeHauteurVolley(hauteurMaxApres);
                                 }
                             }
                         }
@@ -540,15 +540,15 @@ public class grille : MonoBehaviour
                     {
                         int hauteurMaxApres = Mathf.Max(tempGrilleAngle.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
 
-                        if (tempGrille.GetComponentInChildren<poteau>().bPareBallon == false)
+                        if (tempPoteau.GetComponentInChildren<poteau>().bPareBallon == false)
                         {
-                            if (tempGrille.GetComponentInChildren<poteau>().bVolley == false)
+                            if (tempPoteau.GetComponentInChildren<poteau>().bVolley == false)
                             {
-                                tempGrille.GetComponentInChildren<poteau>().changeHauteur(hauteurMaxApres);
+                                tempPoteau.GetComponentInChildren<poteau>().changeHauteur(hauteurMaxApres);
                             }
                             else
                             {
-                                tempGrille.GetComponentInChildren<poteau>().changeHauteurVolley(hauteurMaxApres);
+                                tempPoteau.GetComponentInChildren<poteau>().changeHauteurVolley(hauteurMaxApres);
                             }
                         }
                     }
@@ -563,44 +563,44 @@ public class grille : MonoBehaviour
             {
                 GameObject frontonDroite = GameObject.Find("FrontonDroite");
 
-                tempGrille = GetFirstLastAutreBord(frontonDroite, 1); // first poteaufronton
+                tempPoteau = GetFirstLastAutreBord(frontonDroite, 1); // first poteaufronton
                 tempGrilleAngle = GetFirstLastAutreBord(frontonDroite, 2); // last grillefronton
             }
             else if (this.palissadeFronton == 1) // BAS
             {
                 GameObject frontonDroite = GameObject.Find("FrontonDroite");
 
-                tempGrille = GetFirstLastAutreBord(frontonDroite, -1); // last poteaufronton
+                tempPoteau = GetFirstLastAutreBord(frontonDroite, -1); // last poteaufronton
                 tempGrilleAngle = GetFirstLastAutreBord(frontonDroite, -2); // first grillefronton
             }
             else if (this.palissadeFronton == 2) // GAUCHE
             {
                 GameObject palissadeB = GameObject.Find("palissadeBas");
 
-                tempGrille = GetFirstLastAutreBord(palissadeB, 1); // first poteauautkips
+                tempPoteau = GetFirstLastAutreBord(palissadeB, 1); // first poteauautkips
                 tempGrilleAngle = GetFirstLastAutreBord(palissadeB, 2); // last grilleautkips
             }
             else if (this.palissadeFronton == 3) // DROITE
             {
                 GameObject palissadeB = GameObject.Find("palissadeBas");
 
-                tempGrille = GetFirstLastAutreBord(palissadeB, -1); // last poteauautkips
+                tempPoteau = GetFirstLastAutreBord(palissadeB, -1); // last poteauautkips
                 tempGrilleAngle = GetFirstLastAutreBord(palissadeB, -2); // first grilleautkips
             }
 
-            if (tempGrille != null && tempGrille.GetComponentInChildren<poteau>() != null && tempGrilleAngle != null && tempGrilleAngle.GetComponentInChildren<grille>() != null)
+            if (tempPoteau != null && tempPoteau.GetComponentInChildren<poteau>() != null && tempGrilleAngle != null && tempGrilleAngle.GetComponentInChildren<grille>() != null)
             {
                 int hauteurMaxApres = Mathf.Max(tempGrilleAngle.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
 
-                if (tempGrille.GetComponentInChildren<poteau>().bPareBallon == false)
+                if (tempPoteau.GetComponentInChildren<poteau>().bPareBallon == false)
                 {
-                    if (tempGrille.GetComponentInChildren<poteau>().bVolley == false)
+                    if (tempPoteau.GetComponentInChildren<poteau>().bVolley == false)
                     {
-                        tempGrille.GetComponentInChildren<poteau>().changeHauteur(hauteurMaxApres);
+                        tempPoteau.GetComponentInChildren<poteau>().changeHauteur(hauteurMaxApres);
                     }
                     else
                     {
-                        tempGrille.GetComponentInChildren<poteau>().changeHauteurVolley(hauteurMaxApres);
+                        tempPoteau.GetComponentInChildren<poteau>().changeHauteurVolley(hauteurMaxApres);
                     }
                 }
             }
