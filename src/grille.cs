@@ -615,16 +615,16 @@ public class grille : MonoBehaviour
     /// </summary>
     void setListesGrilles()
     {
-        var tabAccessoires = paliFrontonObjet.transform.GetComponentsInChildren<grillesPoteaux>();
+        var tabGrillesPoteaux = paliFrontonObjet.transform.GetComponentsInChildren<grillesPoteaux>();
         int iCompte = 0;
-        foreach (var f in tabAccessoires)
+        foreach (var f in tabGrillesPoteaux)
         {
             if (iCompte == 0)
             {
-                System.Array.Resize(ref listeIndices, tabAccessoires.Length);
-                System.Array.Resize(ref listeGrilles, tabAccessoires.Length);
-                System.Array.Clear(listeIndices, 0, tabAccessoires.Length);
-                System.Array.Clear(listeGrilles, 0, tabAccessoires.Length);
+                System.Array.Resize(ref listeIndices, tabGrillesPoteaux.Length);
+                System.Array.Resize(ref listeGrilles, tabGrillesPoteaux.Length);
+                System.Array.Clear(listeIndices, 0, tabGrillesPoteaux.Length);
+                System.Array.Clear(listeGrilles, 0, tabGrillesPoteaux.Length);
             }
             if (f.GetComponent<grille>() != null)
             {
