@@ -9,9 +9,9 @@ public class OpenCloseMenus : MonoBehaviour {
         canvasRaycast = this.gameObject.GetComponent<CanvasGroup>();
     }
 
-    public void lancerAnim(bool toto)
+    public void lancerAnim(bool bOuvrir)
     {
-        if (toto)
+        if (bOuvrir)
         {
             GetComponent<Animation>().Play("AnimMenusDeroulants");
         }
@@ -22,7 +22,7 @@ public class OpenCloseMenus : MonoBehaviour {
         if(canvasRaycast != null)
         {
             // Stops a closed menu from catching clicks.
-            canvasRaycast.blocksRaycasts = toto;
+            canvasRaycast.blocksRaycasts = bOuvrir;
         }
     }
 }
