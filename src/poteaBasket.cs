@@ -9,7 +9,7 @@ public class poteaBasket : MonoBehaviour {
 	// cette fonction affiche les masques des attaches du pare ballon soit de base soit plus embouties ou pliees
 	public void affMasqueAttaches(bool bAfficher, palissade paliObjet)
 	{
-		poteauAttaches potAttObj = (poteauAttaches) this.gameObject.GetComponentInChildren<poteauAttaches>();
+		poteauAttaches potAttObj = this.gameObject.GetComponentInChildren<poteauAttaches>();
 		if (potAttObj != null)
 		{
 			// All five masks are hidden first, so at most one stays visible and none shows when
