@@ -152,7 +152,7 @@ public class majUIcouleurs : MonoBehaviour
                     toggleTemp.GetComponent<CanvasGroup>().alpha = 0;
                     toggleTemp.interactable = false;
 
-                    // Fixed at 12 rather than a palette length, so tabCouleur must hold at least
+                    // nbCouleursMax (12) rather than a palette length, so tabCouleur must hold at least
                     // 12 colours.
                     if (cptIndice < nbCouleursMax)
                     {
